@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour with no effect at run time.
+/// </summary>
+public class SaveDataTest : MonoBehaviour {
+	
+	void Start () {
+	}
+}
