@@ -1,4 +1,4 @@
-using SaveDataConstNumber;
+using static SaveDataConstNumber;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -150,7 +150,7 @@ public class Tutorial_Salon : MonoBehaviour {
 				// result other than these two leaves the step in TEXT_3.
 				ShowAds.Stage result = ShowAds.GetState();
 				//広告が正しく再生されたら
-				if (result == ShowAds.Stage.FINISED) {
+				if (result == ShowAds.Stage.SHOW) {
 					state = State.TV_ADS;
 				}
 				//再生中にとじられたら

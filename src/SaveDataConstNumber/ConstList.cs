@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-namespace SaveDataConstNumber{
+public static partial class SaveDataConstNumber{
     /// <summary>
     /// Shared limits and defaults; several of the save classes use their own literals instead, so a
     /// change here may need to be matched there.

@@ -1,4 +1,4 @@
-using SaveDataConstNumber;
+using static SaveDataConstNumber;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
