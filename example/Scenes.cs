@@ -12,6 +12,8 @@ namespace Example
         {
             Engine.Builders["Loader"] = Loader;
             Engine.Builders["Title_B"] = Title_B;
+            Engine.Builders["Movie"] = Movie;
+            Engine.Builders["NameInput"] = NameInput;
         }
 
         static void Loader()
@@ -52,6 +54,42 @@ namespace Example
             var cam = Obj("Main Camera");
             cam.Add<Camera>();
             cam.Add<SetCamera>().UI = canvas;
+            LoadIcon();
+            Audio();
+        }
+    
+        static void Movie()
+        {
+            var player = Obj("MediaPlayer", null, 0, 0, 720, 1280);
+            player.Add<MediaPlayerCtrl>().m_strFileName = "opening.mp4";
+            var mgr = Obj("MovieMgr", null, 0, 0, 720, 1280);
+            mgr.Add<TapDetection>();
+            var movie = mgr.Add<MovieMgr>();
+            movie.obj_dialog = Dialog("Dialog", null, new[] { Art("Texture/Dialog/skip") }).gameObject;
+            Set(movie, "video_manager", player);
+            LoadIcon();
+            Audio();
+        }
+
+        static void NameInput()
+        {
+            var dialog = Dialog("NameInput", null, new[] { Art("Texture/Dialog/name") }, true, false);
+            var go = dialog.gameObject;
+            var fieldObject = Obj("InputField", go, 0, 60, 400, 60);
+            fieldObject.Img(Art("Texture/Dialog/field"));
+            var field = fieldObject.Add<InputField>();
+            field.textComponent = Obj("Text", fieldObject, 0, 0, 380, 50).Txt();
+            var toggle = Obj("HideMe", go, 0, -20, 300, 50);
+            toggle.Img(Art("Texture/Dialog/show_me"));
+            var tap = toggle.Add<TapDetection>();
+            tap.each_tap_to_change = true;
+            tap.image_A = toggle.GetComponent<Image>().sprite;
+            tap.image_B = Art("Texture/Dialog/hide_me");
+            var mgr = go.Add<NameInputMgr>();
+            mgr.obj_input_field = fieldObject;
+            mgr.obj_button = toggle;
+            mgr.scene = "NovelPart";
+            field.onEndEdit.AddListener(_ => mgr.ChangeName());
             LoadIcon();
             Audio();
         }

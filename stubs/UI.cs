@@ -104,7 +104,14 @@ namespace UnityEngine.UI
     {
         public class SubmitEvent : UnityEvent<string> { }
         public SubmitEvent onEndEdit = new SubmitEvent();
-        public string text = "";
+        /// <summary>The Text that shows what is typed.</summary>
+        public Text textComponent;
+        [SerializeField] string m_Text = "";
+        public string text
+        {
+            get => m_Text;
+            set { m_Text = value ?? ""; if (textComponent != null) textComponent.text = m_Text; }
+        }
         public int characterLimit;
         public bool isFocused { get; private set; }
         public void ActivateInputField() { isFocused = true; }

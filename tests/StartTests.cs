@@ -32,7 +32,7 @@ namespace Tests
             Assert.DoesNotContain("Movie", seen);
             Assert.True(PlayerPrefs.HasKey("Init"));
             seen = Do("wait 6");
-            Assert.Contains("scene 'Movie'", seen);
+            Assert.Contains("scene: Movie", seen);
         }
 
         [Fact]
