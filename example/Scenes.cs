@@ -14,6 +14,7 @@ namespace Example
             Engine.Builders["Title_B"] = Title_B;
             Engine.Builders["Movie"] = Movie;
             Engine.Builders["NameInput"] = NameInput;
+            Engine.Builders["NovelPart"] = NovelPart;
         }
 
         static void Loader()
