@@ -60,7 +60,7 @@ namespace Example
                     Say($"waited {s.ToString(CultureInfo.InvariantCulture)}");
                     break;
                 case "tap":
-                    var go = GameObject.Find(arg);
+                    var go = Find(arg);
                     if (go == null) Say("no " + arg);
                     else Say((Engine.Tap(go) ? "tapped " : "blocked ") + arg);
                     break;
@@ -108,6 +108,15 @@ namespace Example
                 case "scene": Engine.OpenScene(arg); break;
                 default: Say("unknown command: " + parts[0]); break;
             }
+        }
+
+        /// <summary>GameObject.Find, or with a #N suffix the Nth active object of that path.</summary>
+        static GameObject Find(string path)
+        {
+            int hash = path.LastIndexOf('#');
+            if (hash < 0) return GameObject.Find(path);
+            int n = int.Parse(path.Substring(hash + 1));
+            return Engine.FindAll(path.Substring(0, hash)).Skip(n - 1).FirstOrDefault();
         }
 
         static void Touch(GodTouch.GodPhase phase, string arg)

@@ -15,6 +15,8 @@ namespace Example
             Engine.Builders["Movie"] = Movie;
             Engine.Builders["NameInput"] = NameInput;
             Engine.Builders["NovelPart"] = NovelPart;
+            Engine.Builders["Tutorial_Map"] = Tutorial_Map;
+            Engine.Builders["StoryMap"] = StoryMap;
         }
 
         static void Loader()
