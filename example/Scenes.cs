@@ -17,6 +17,10 @@ namespace Example
             Engine.Builders["NovelPart"] = NovelPart;
             Engine.Builders["Tutorial_Map"] = Tutorial_Map;
             Engine.Builders["StoryMap"] = StoryMap;
+            Engine.Builders["Home_B"] = Home_B;
+            Engine.Builders["Tutorial_Home_B"] = Tutorial_Home_B;
+            Engine.Builders["SelectCharacter"] = SelectCharacter;
+            Engine.Builders["Karute"] = Karute;
         }
 
         static void Loader()

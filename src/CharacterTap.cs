@@ -12,6 +12,7 @@ public class CharacterTap : MonoBehaviour
 	{
 		private int CharacterFacial;
 		private string CharacterSerif;
+		public LoadCharacter(int facial, string serif) { CharacterFacial = facial; CharacterSerif = serif; }
 	};
 
 	[SerializeField]
@@ -39,5 +40,10 @@ public class CharacterTap : MonoBehaviour
 	}
 	private void get_serif_data(int chapter, SaveDataConstNumber.CharacterName capture_character)
 	{
+		TextAsset t = Resources.Load("HomeBoy/" + capture_character + "_Home") as TextAsset;
+		if (t == null) return;
+		System.IO.StringReader tr = new System.IO.StringReader(t.text);
+		for (int i = 0; i < (chapter - 1) * SERIF_NUM && tr.Peek() > -1; i++) tr.ReadLine();
+		for (int i = 0; i < SERIF_NUM && tr.Peek() > -1; i++) load_character[i] = new LoadCharacter(i, tr.ReadLine().Split(',')[7]);
 	}
 }
