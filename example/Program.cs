@@ -144,7 +144,7 @@ namespace Example
                     sb.AppendLine($"text {PathOf(go)}: {text.text.Replace("\r", "").Replace("\n", "\\n")}");
                 var img = go.GetComponent<Image>();
                 if (img != null && img.enabled && img.color.a > 0)
-                    sb.AppendLine($"image {PathOf(go)}{(img.sprite != null ? " " + img.sprite.name : "")}{(Engine.TakesTaps(go) ? " tap" : "")}");
+                    sb.AppendLine($"image {PathOf(go)}{(string.IsNullOrEmpty(img.sprite?.name) ? "" : " " + img.sprite.name)}{(Engine.TakesTaps(go) ? " tap" : "")}");
             }
             foreach (var go in objects)
                 foreach (var src in go.GetComponents<AudioSource>())

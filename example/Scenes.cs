@@ -21,6 +21,8 @@ namespace Example
             Engine.Builders["Tutorial_Home_B"] = Tutorial_Home_B;
             Engine.Builders["SelectCharacter"] = SelectCharacter;
             Engine.Builders["Karute"] = Karute;
+            Engine.Builders["Salon"] = Salon;
+            Engine.Builders["Tutorial_Salon"] = Tutorial_Salon;
         }
 
         static void Loader()

@@ -35,12 +35,12 @@ public class SalonData {
         //現在時刻を格納
         Starttime = System.DateTime.Now;
 
-        // Ready slots are moved to the front and the rest get new times an hour apart from now,
+        // Pending slots are moved to the front and the rest get new times an hour apart from now,
         // e.g. with 2 ready slots 1 and 2 become now+60 and now+120 minutes.
         int addNum = getNum;
         int setNum = 0;
         for (; addNum < 3; addNum++) {
-            NextTime[setNum] = NextTime[getNum];
+            NextTime[setNum] = NextTime[addNum];
             setNum++;
         }
 

@@ -278,7 +278,7 @@ namespace UnityEngine
         public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
         /// <summary>The host's data folder: saves, the log, the expansion files.</summary>
         public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".romance-novel");
-        public static string temporaryCachePath => Path.Combine(persistentDataPath, "cache");
+        public static string temporaryCachePath => Directory.CreateDirectory(Path.Combine(persistentDataPath, "cache")).FullName;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static void OpenURL(string url) => Engine.Output("open: " + url);
         public static void CaptureScreenshot(string filename)

@@ -42,7 +42,7 @@ namespace Tests
             Assert.Contains("image SalonButton/after(Clone) salon_after", seen);
             Assert.DoesNotContain("Salon", Do("drag 400 900", "release 400 900", "wait 1").Replace("SalonButton", ""));
             Assert.Contains("image SalonButton/before(Clone) salon_before", Do("look"));
-            Assert.Contains("scene 'Salon'", Do("touch 80 560", "release 80 560", "wait 1"));
+            Assert.Contains("scene: Salon", Do("touch 80 560", "release 80 560", "wait 1"));
         }
 
         [Fact]

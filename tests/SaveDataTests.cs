@@ -124,6 +124,12 @@ namespace Tests
             Assert.Equal(0, DataManager.SalonData.GetNowHeartNum());
             int next = salon.GetNextHearTime();
             Assert.InRange(next, 3590, 3600);
+
+            var now = DateTime.Now;
+            salon.NextTime = new[] { now.AddMinutes(-1), now.AddMinutes(10), now.AddMinutes(70) };
+            Assert.Equal(1, salon.ResetHeartTime());
+            Assert.Equal(now.AddMinutes(10), salon.NextTime[0]);
+            Assert.Equal(now.AddMinutes(70), salon.NextTime[1]);
         }
 
         [Fact]
