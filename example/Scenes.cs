@@ -23,6 +23,9 @@ namespace Example
             Engine.Builders["Karute"] = Karute;
             Engine.Builders["Salon"] = Salon;
             Engine.Builders["Tutorial_Salon"] = Tutorial_Salon;
+            Engine.Builders["Shop"] = Shop;
+            Engine.Builders["ItemDescription"] = ItemDescription;
+            Engine.Builders["Item"] = Item;
         }
 
         static void Loader()
