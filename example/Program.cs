@@ -110,11 +110,12 @@ namespace Example
             }
         }
 
-        /// <summary>GameObject.Find, or with a #N suffix the Nth active object of that path.</summary>
+        /// <summary>The first active object of that path that takes taps (else the first), or with a #N
+        /// suffix the Nth.</summary>
         static GameObject Find(string path)
         {
             int hash = path.LastIndexOf('#');
-            if (hash < 0) return GameObject.Find(path);
+            if (hash < 0) return Engine.FindAll(path).FirstOrDefault(Engine.TakesTaps) ?? GameObject.Find(path);
             int n = int.Parse(path.Substring(hash + 1));
             return Engine.FindAll(path.Substring(0, hash)).Skip(n - 1).FirstOrDefault();
         }

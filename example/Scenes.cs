@@ -26,6 +26,9 @@ namespace Example
             Engine.Builders["Shop"] = Shop;
             Engine.Builders["ItemDescription"] = ItemDescription;
             Engine.Builders["Item"] = Item;
+            foreach (var (name, build) in new (string, System.Action)[] { ("Bookshelf", Bookshelf), ("Gallery", Gallery), ("Config", Config),
+                ("Ending", Ending), ("PlayAgain", PlayAgain), ("CommingSoon", CommingSoon) })
+                Engine.Builders[name] = build;
         }
 
         static void Loader()

@@ -145,6 +145,8 @@ public class CollectionMgr : MonoBehaviour {
         k = index % 6;
       }while(!(data.GetStillBit((SaveDataConstNumber.CharacterName)j, (k + 1))));
 
+      // Kisaragi's stills sit in Touya's row after Touya's own three, as Thumbnail maps them.
+      if (j == (int)SaveDataConstNumber.CharacterName.Kisaragi) { j = (int)SaveDataConstNumber.CharacterName.Touya; k += 3; }
       image.sprite = resource.thumbnail[j, k];
     }
     else

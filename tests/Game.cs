@@ -24,6 +24,8 @@ namespace Tests
             TitleMgr.first = true;
             NameInputMgr.taboo_name.Clear();
             Gauge.old_gauge = -1;
+            BookMgr.old_collection_character = 9;
+            BookMgr.now_pos = new Vector2(360, -640);
             UnityEngine.Advertisements.Advertisement.Ready = true;
             UnityEngine.Advertisements.Advertisement.Result = UnityEngine.Advertisements.ShowResult.Finished;
         }
