@@ -19,6 +19,8 @@ namespace Example
         {
             Application.persistentDataPath = Path.GetFullPath(dataDir);
             Directory.CreateDirectory(dataDir);
+            // Files the scripts name without a folder (screenshots) land in the data folder.
+            Directory.SetCurrentDirectory(Application.persistentDataPath);
             Scenes.Register();
         }
 
@@ -128,6 +130,8 @@ namespace Example
             Say($"{phase.ToString().ToLowerInvariant()} {p[0]} {p[1]}");
         }
 
+        static string Name(Sprite s) => string.IsNullOrEmpty(s?.name) ? "" : " " + s.name;
+
         static string PathOf(GameObject go) =>
             go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 
@@ -145,7 +149,10 @@ namespace Example
                     sb.AppendLine($"text {PathOf(go)}: {text.text.Replace("\r", "").Replace("\n", "\\n")}");
                 var img = go.GetComponent<Image>();
                 if (img != null && img.enabled && img.color.a > 0)
-                    sb.AppendLine($"image {PathOf(go)}{(string.IsNullOrEmpty(img.sprite?.name) ? "" : " " + img.sprite.name)}{(Engine.TakesTaps(go) ? " tap" : "")}");
+                    sb.AppendLine($"image {PathOf(go)}{Name(img.sprite)}{(Engine.TakesTaps(go) ? " tap" : "")}");
+                var sprite = go.GetComponent<SpriteRenderer>();
+                if (sprite != null && sprite.enabled && sprite.color.a > 0)
+                    sb.AppendLine($"image {PathOf(go)}{Name(sprite.sprite)}");
             }
             foreach (var go in objects)
                 foreach (var src in go.GetComponents<AudioSource>())

@@ -10,24 +10,14 @@ namespace Example
     {
         public static void Register()
         {
-            Engine.Builders["Loader"] = Loader;
-            Engine.Builders["Title_B"] = Title_B;
-            Engine.Builders["Movie"] = Movie;
-            Engine.Builders["NameInput"] = NameInput;
-            Engine.Builders["NovelPart"] = NovelPart;
-            Engine.Builders["Tutorial_Map"] = Tutorial_Map;
-            Engine.Builders["StoryMap"] = StoryMap;
-            Engine.Builders["Home_B"] = Home_B;
-            Engine.Builders["Tutorial_Home_B"] = Tutorial_Home_B;
-            Engine.Builders["SelectCharacter"] = SelectCharacter;
-            Engine.Builders["Karute"] = Karute;
-            Engine.Builders["Salon"] = Salon;
-            Engine.Builders["Tutorial_Salon"] = Tutorial_Salon;
-            Engine.Builders["Shop"] = Shop;
-            Engine.Builders["ItemDescription"] = ItemDescription;
-            Engine.Builders["Item"] = Item;
-            foreach (var (name, build) in new (string, System.Action)[] { ("Bookshelf", Bookshelf), ("Gallery", Gallery), ("Config", Config),
-                ("Ending", Ending), ("PlayAgain", PlayAgain), ("CommingSoon", CommingSoon) })
+            foreach (var (name, build) in new (string, System.Action)[] {
+                ("Loader", Loader), ("Title_B", Title_B), ("Title", Title), ("Movie", Movie), ("NameInput", NameInput),
+                ("NovelPart", NovelPart), ("Tutorial_Map", Tutorial_Map), ("StoryMap", StoryMap), ("Home_B", Home_B),
+                ("Tutorial_Home_B", Tutorial_Home_B), ("SelectCharacter", SelectCharacter), ("Karute", Karute),
+                ("Salon", Salon), ("Tutorial_Salon", Tutorial_Salon), ("Shop", Shop), ("ItemDescription", ItemDescription),
+                ("Item", Item), ("Bookshelf", Bookshelf), ("Gallery", Gallery), ("Config", Config), ("Ending", Ending),
+                ("PlayAgain", PlayAgain), ("CommingSoon", CommingSoon), ("FaceTest", FaceTest), ("FaceTestBoy", FaceTestBoy),
+                ("ChangePng", ChangePng), ("TextTest", TextTest), ("Test", Test), ("RandomTest", RandomTest) })
                 Engine.Builders[name] = build;
         }
 

@@ -281,11 +281,8 @@ namespace UnityEngine
         public static string temporaryCachePath => Directory.CreateDirectory(Path.Combine(persistentDataPath, "cache")).FullName;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static void OpenURL(string url) => Engine.Output("open: " + url);
-        public static void CaptureScreenshot(string filename)
-        {
-            Directory.CreateDirectory(persistentDataPath);
-            File.WriteAllBytes(Path.Combine(persistentDataPath, filename), Png.Blank(Screen.width, Screen.height));
-        }
+        /// <summary>A blank picture of the screen's size; a bare file name lands in the current folder.</summary>
+        public static void CaptureScreenshot(string filename) => File.WriteAllBytes(filename, Png.Blank(Screen.width, Screen.height));
         public static AsyncOperation LoadLevelAsync(string name) => SceneManagement.SceneManager.LoadSceneAsync(name);
     }
 

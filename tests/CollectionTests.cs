@@ -74,7 +74,7 @@ namespace Tests
         {
             Captured(CharacterName.Setsuna);
             DataManager.ConfigData.ChangeName("Mio");
-            var seen = Do("scene Config", "wait 0.5", "slide BgmVolume 3", "slide SeVolume 8", "look");
+            var seen = Do("scene Config", "wait 0.5", "slide BgmVolume 3", "slide SeVolume 8", "wait 0.1", "look");
             Assert.Contains("text Name/Text: Mio", seen);
             Assert.Contains("sound AudioController tap_01 0.8", seen);
             var config = DataManager.ConfigData;
