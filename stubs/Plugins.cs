@@ -71,7 +71,7 @@ public class MediaPlayerCtrl : Behaviour
     public void Play()
     {
         if (since < 0) since = Time.time;
-        Engine.Output("movie: " + m_strFileName);
+        Engine.Output("movie: " + m_strFileName + " " + volume.ToString(System.Globalization.CultureInfo.InvariantCulture));
     }
     public void Pause()
     {
@@ -80,7 +80,6 @@ public class MediaPlayerCtrl : Behaviour
     }
     public void Stop() { played = 0; since = -1; }
     public void SetVolume(float v) { volume = v; }
-    public float Volume => volume;
     public bool IsEnd() => played + (since >= 0 ? Time.time - since : 0) >= Seconds;
 }
 

@@ -24,6 +24,9 @@ namespace Tests
             TitleMgr.first = true;
             NameInputMgr.taboo_name.Clear();
             Gauge.old_gauge = -1;
+            Gauge.chara_data = new CharacterData();
+            HeartNum.item_data = new ItemData();
+            HeartTime.salon_data = new SalonData();
             BookMgr.old_collection_character = 9;
             BookMgr.now_pos = new Vector2(360, -640);
             UnityEngine.Advertisements.Advertisement.Ready = true;
