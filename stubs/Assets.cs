@@ -13,7 +13,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; internal set; }
-        public byte[] bytes { get; internal set; }
     }
 
     public class Texture : Object
@@ -43,9 +42,8 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, name = texture.name };
+            new Sprite { texture = texture, name = texture.name };
     }
 
     public class AudioClip : Object
@@ -65,7 +63,6 @@ namespace UnityEngine
         public void Stop() { start = -1; shots.Clear(); }
         public void Pause() { start = -1; }
         public void PlayOneShot(AudioClip c) { if (c != null) shots.Add((c, Time.time + c.length)); }
-        public void PlayOneShot(AudioClip c, float volumeScale) => PlayOneShot(c);
         bool ClipPlaying => start >= 0 && clip != null && (loop || Time.time < start + clip.length);
         public bool isPlaying => ClipPlaying || shots.Any(s => Time.time < s.end);
         /// <summary>The clip heard now, for the host's look.</summary>
@@ -89,7 +86,7 @@ namespace UnityEngine
             switch (Path.GetExtension(file).ToLowerInvariant())
             {
                 case ".txt": case ".csv": case ".json": case ".bytes":
-                    o = new TextAsset { name = name, bytes = bytes, text = System.Text.Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF') };
+                    o = new TextAsset { name = name, text = System.Text.Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF') };
                     break;
                 case ".png": case ".jpg": case ".jpeg":
                     var tex = new Texture2D(0, 0) { name = name };
@@ -224,15 +221,11 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) => Set(key, value);
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static string GetString(string key, string def = "") =>
             Data.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : def;
         public static int GetInt(string key, int def = 0) =>
             Data.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out var i) ? i : def;
-        public static float GetFloat(string key, float def = 0) =>
-            Data.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : def;
         public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) { Data.Remove(key); Save(); }
         public static void DeleteAll() { Data.Clear(); Save(); }
         public static void Save()
         {
@@ -253,7 +246,6 @@ namespace UnityEngine
             File.AppendAllText(LogPath, level + message + "\n");
         }
         public static void Log(object message) => Write("", message);
-        public static void LogWarning(object message) => Write("warning: ", message);
         public static void LogError(object message) => Write("error: ", message);
     }
 
@@ -296,7 +288,6 @@ namespace UnityEngine
     {
         public static float deltaTime => Engine.FrameSeconds;
         public static float time => Engine.time;
-        public static int frameCount => Engine.frame;
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -305,10 +296,9 @@ namespace UnityEngine
     {
         public TouchPhase phase;
         public Vector2 position;
-        public int fingerId;
     }
 
-    public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Mouse0 = 323 }
+    public enum KeyCode { None = 0, Space = 32, Mouse0 = 323 }
 
     public static class Input
     {
@@ -336,12 +326,8 @@ namespace UnityEngine
             touch = keep ? new Touch { phase = phase, position = pos } : (Touch?)null;
         }
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => held.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key) && !down.Contains(key);
         public static bool GetMouseButtonDown(int button) => button == 0 && down.Contains(KeyCode.Mouse0);
-        public static bool GetMouseButton(int button) => button == 0 && held.Contains(KeyCode.Mouse0);
         public static bool GetMouseButtonUp(int button) => button == 0 && up.Contains(KeyCode.Mouse0) && !down.Contains(KeyCode.Mouse0);
-        public static Vector3 mousePosition => touch?.position ?? Vector2.zero;
         public static int touchCount => touch == null ? 0 : 1;
         public static Touch GetTouch(int index) => touch.Value;
     }
@@ -373,10 +359,9 @@ namespace UnityEngine
     public class PolygonCollider2D : Collider2D { }
     public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         public byte[] bytes { get; private set; }
-        public string text => bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes);
         public string error { get; private set; }
         public bool isDone => true;
 
@@ -388,6 +373,5 @@ namespace UnityEngine
         }
 
         public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
-        public void Dispose() { }
     }
 }

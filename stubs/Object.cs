@@ -10,7 +10,6 @@ namespace UnityEngine
 {
     public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
@@ -59,17 +58,15 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfValue = true;
         internal Engine.SceneData sceneData;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] types)
+        public GameObject(string name)
         {
             this.name = name;
             var t = new RectTransform();
             t.gameObject = this;
             components.Add(t);
             Engine.Adopt(this);
-            foreach (var type in types) AddComponent(type);
         }
 
         public Transform transform => (Transform)components[0];
@@ -98,16 +95,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
         public T[] GetComponents<T>() => components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            foreach (var go in Engine.Tree(this))
-                if (includeInactive || go.activeInHierarchy) list.AddRange(go.GetComponents<T>());
-            return list.ToArray();
-        }
 
         public static GameObject Find(string name) => Engine.Find(name);
     }
@@ -116,18 +104,13 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
     }
 
     public class Behaviour : Component
     {
         public bool enabled = true;
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -140,14 +123,9 @@ namespace UnityEngine
             var m = Engine.FindMethod(GetType(), methodName);
             return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
         }
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(this, routine);
-        public void StopCoroutine(string methodName) => Engine.StopCoroutine(this, methodName);
-        public void StopAllCoroutines() => Engine.StopCoroutine(this, (Coroutine)null);
-        public void Invoke(string methodName, float time) => Engine.InvokeLater(this, methodName, time);
-        public static void print(object message) => Debug.Log(message);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentValue;
         internal readonly List<Transform> children = new List<Transform>();
@@ -157,9 +135,6 @@ namespace UnityEngine
 
         public Transform parent { get => parentValue; set => SetParent(value); }
         public Transform root => parentValue == null ? this : parentValue.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -168,12 +143,6 @@ namespace UnityEngine
             Engine.Reparent(this, p);
             if (worldPositionStays) position = world;
         }
-        public void SetAsLastSibling()
-        {
-            var list = parentValue != null ? parentValue.children : null;
-            if (list != null) { list.Remove(this); list.Add(this); }
-        }
-        public int GetSiblingIndex() => parentValue != null ? parentValue.children.IndexOf(this) : 0;
 
         public Transform Find(string path)
         {
@@ -215,16 +184,11 @@ namespace UnityEngine
                 localPosition = new Vector3(ps.x == 0 ? 0 : d.x / ps.x, ps.y == 0 ? 0 : d.y / ps.y, ps.z == 0 ? 0 : d.z / ps.z);
             }
         }
-        public Quaternion rotation { get => localRotation; set => localRotation = value; }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 eulerAngles { get => localEulerAngles; set => localEulerAngles = value; }
-        public void Rotate(float x, float y, float z) => localEulerAngles = localEulerAngles + new Vector3(x, y, z);
-        public void Translate(Vector3 d) => localPosition = localPosition + d;
     }
 
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
     }
 }

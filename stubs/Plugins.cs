@@ -10,7 +10,7 @@ using UnityEngine;
 
 namespace GodTouch
 {
-    public enum GodPhase { None = -1, Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4, Double = 5 }
+    public enum GodPhase { None = -1, Began = 0, Moved = 1, Stationary = 2, Ended = 3, Double = 5 }
 
     public static class GodTouch
     {

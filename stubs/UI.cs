@@ -13,8 +13,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
     }
 
@@ -22,8 +20,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke(T0 arg) { foreach (var l in listeners.ToArray()) l(arg); }
     }
 }
@@ -67,10 +63,7 @@ namespace UnityEngine.UI
         public float preferredHeight => (string.IsNullOrEmpty(text) ? 0 : text.Split('\n').Length) * fontSize;
     }
 
-    public class Selectable : Behaviour
-    {
-        public bool interactable = true;
-    }
+    public class Selectable : Behaviour { }
 
     public class Button : Selectable
     {
@@ -82,17 +75,14 @@ namespace UnityEngine.UI
     {
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue = 0;
         public float maxValue = 1;
-        public bool wholeNumbers;
         [SerializeField] float m_Value;
         public float value
         {
             get => m_Value;
             set
             {
-                var v = Mathf.Clamp(value, minValue, maxValue);
-                if (wholeNumbers) v = (float)Math.Round(v);
+                var v = Mathf.Clamp(value, 0, maxValue);
                 if (v == m_Value) return;
                 m_Value = v;
                 onValueChanged.Invoke(v);
@@ -112,14 +102,12 @@ namespace UnityEngine.UI
             get => m_Text;
             set { m_Text = value ?? ""; if (textComponent != null) textComponent.text = m_Text; }
         }
-        public int characterLimit;
-        public bool isFocused { get; private set; }
-        public void ActivateInputField() { isFocused = true; }
+        /// <summary>Opens the keyboard; the host's type command does the typing.</summary>
+        public void ActivateInputField() { }
         /// <summary>The player types text and ends the edit.</summary>
         public void Type(string value)
         {
-            text = characterLimit > 0 && value.Length > characterLimit ? value.Substring(0, characterLimit) : value;
-            isFocused = false;
+            text = value;
             onEndEdit.Invoke(text);
         }
     }
@@ -135,19 +123,10 @@ namespace UnityEngine.SceneManagement
         internal Scene(Engine.SceneData data) { this.data = data; }
         internal Engine.SceneData Data => data;
         public string name => data?.name;
-        public bool isLoaded => data != null && data.loaded;
-        public int handle => data?.handle ?? 0;
-        public bool IsValid() => data != null;
-        public GameObject[] GetRootGameObjects() => data.roots.ToArray();
-        public static bool operator ==(Scene a, Scene b) => a.data == b.data;
-        public static bool operator !=(Scene a, Scene b) => a.data != b.data;
-        public override bool Equals(object o) => o is Scene s && s == this;
-        public override int GetHashCode() => handle;
     }
 
     public static class SceneManager
     {
-        public static int sceneCount => Engine.scenes.Count;
         public static Scene GetActiveScene() => new Scene(Engine.active);
         public static Scene GetSceneByName(string name) => new Scene(Engine.scenes.Find(s => s.name == name));
         public static bool SetActiveScene(Scene scene)

@@ -23,7 +23,9 @@ namespace Tests
         public void MovieEndGoesToNameInputOrTitleOnceSeen()
         {
             Boot();
-            Assert.Contains("scene: NameInput", Do("scene Movie", "wait 6"));
+            DataManager.ConfigData.ChangeBgmVolume(30);
+            Assert.Contains("movie: opening.mp4 0.3", Do("scene Movie", "wait 0.1"));
+            Assert.Contains("scene: NameInput", Do("wait 6"));
             DataManager.StoryData.SaveStoryInfo(FlagName.finish_story, CharacterName.None, 0, 1);
             Assert.Contains("scene: Title_B", Do("scene Movie", "wait 6"));
         }
