@@ -106,7 +106,7 @@ namespace Example
             infinite.speed = 7200;
             for (int i = 0; i < 3; i++)
                 Obj(i.ToString(), scroll, 0, 0, 600, 1000).Img(Art("Texture/Select/" + (SaveDataConstNumber.CharacterName)i));
-            var dialog = Dialog("Dialog", null, new[] { Art("Texture/Dialog/select") });
+            var dialog = Dialog("Dialog", new[] { Art("Texture/Dialog/select") });
             selector.obj_dialog_charaname = Obj("Name", dialog.gameObject, 0, 60, 500, 60).Txt().gameObject;
             selector.scene = "Home_B";
             selector.BGM = Clip("BGM/home");
@@ -126,7 +126,7 @@ namespace Example
                 button.Add<IgnoreTap>();
                 buttons.Add(button.Add<CharaChangeButton>());
             }
-            var dialog = Dialog("Dialog", null, new[] { Art("Texture/Dialog/route") });
+            var dialog = Dialog("Dialog", new[] { Art("Texture/Dialog/route") });
             var text = Obj("Text", dialog.gameObject, 0, 40, 520, 240);
             text.Txt();
             text.Add<AlphaSynchroText>().synchro_obj = dialog.gameObject;

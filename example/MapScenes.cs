@@ -10,7 +10,7 @@ namespace Example
         /// <summary>The read / use-hearts dialog the maps share, named as StoryMapMgr finds it.</summary>
         static void StoryDialog()
         {
-            var dialog = Dialog("Dialog", null, new[] { Art("Texture/Dialog/story_read"), Art("Texture/Dialog/story_heart") });
+            var dialog = Dialog("Dialog", new[] { Art("Texture/Dialog/story_read"), Art("Texture/Dialog/story_heart") });
             var go = dialog.gameObject;
             Obj("ChapterText", go, 0, 120, 500, 60).Txt("", 0);
             Obj("HeartText", go, 0, 40, 300, 50).Txt("", 0);

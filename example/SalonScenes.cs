@@ -37,7 +37,7 @@ namespace Example
             tv.Add<TapDetection>();
             if (tutorial) tv.Add<IgnoreTap>();
             var ads = tv.Add<ShowAds>();
-            ads.obj_dialog_tv = Dialog("TVDialog", null, new[] { Art("Texture/Salon/Dialog/ad_failed"), Art("Texture/Salon/Dialog/CM") }).gameObject;
+            ads.obj_dialog_tv = Dialog("TVDialog", new[] { Art("Texture/Salon/Dialog/ad_failed"), Art("Texture/Salon/Dialog/CM") }).gameObject;
             ads.obj_dialog_sd = dialog.gameObject;
             ads.obj_text_1 = Obj("AdText", ads.obj_dialog_tv, 0, 40, 500, 80).Txt("広告を読み込めませんでした", 0).gameObject;
             ads.give_up_second = 3;

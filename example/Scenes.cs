@@ -70,7 +70,7 @@ namespace Example
             var mgr = Obj("MovieMgr", null, 0, 0, 720, 1280);
             mgr.Add<TapDetection>();
             var movie = mgr.Add<MovieMgr>();
-            movie.obj_dialog = Dialog("Dialog", null, new[] { Art("Texture/Dialog/skip") }).gameObject;
+            movie.obj_dialog = Dialog("Dialog", new[] { Art("Texture/Dialog/skip") }).gameObject;
             Set(movie, "video_manager", player);
             LoadIcon();
             Audio();
@@ -78,7 +78,7 @@ namespace Example
 
         static void NameInput()
         {
-            var dialog = Dialog("NameInput", null, new[] { Art("Texture/Dialog/name") }, true, false);
+            var dialog = Dialog("NameInput", new[] { Art("Texture/Dialog/name") }, false);
             var go = dialog.gameObject;
             var fieldObject = Obj("InputField", go, 0, 60, 400, 60);
             fieldObject.Img(Art("Texture/Dialog/field"));

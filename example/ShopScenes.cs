@@ -59,7 +59,7 @@ namespace Example
 
         static void Item()
         {
-            var dialog = Dialog("ItemDialog", null, new[] { Art("Texture/Item/dialog") });
+            var dialog = Dialog("ItemDialog", new[] { Art("Texture/Item/dialog") });
             var items = new ItemItem[2];
             var kinds = new[] { SaveDataConstNumber.Itemname.candy, SaveDataConstNumber.Itemname.capsule };
             for (int i = 0; i < 2; i++)

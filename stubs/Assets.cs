@@ -295,36 +295,32 @@ namespace UnityEngine
     public struct Touch
     {
         public TouchPhase phase;
-        public Vector2 position;
     }
 
     public enum KeyCode { None = 0, Space = 32, Mouse0 = 323 }
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> nextDown = new HashSet<KeyCode>();
         static Touch? touch;
 
-        internal static void Clear() { down.Clear(); held.Clear(); up.Clear(); nextDown.Clear(); touch = null; }
+        internal static void Clear() { down.Clear(); up.Clear(); nextDown.Clear(); touch = null; }
         /// <summary>A key or mouse button (Mouse0) goes down in the next frame and up in the one after.</summary>
         public static void Press(KeyCode key) => nextDown.Add(key);
         internal static void BeginFrame()
         {
-            foreach (var k in nextDown) { down.Add(k); held.Add(k); }
+            down.UnionWith(nextDown);
             nextDown.Clear();
         }
         internal static void EndFrame()
         {
             up.Clear();
-            foreach (var k in down) up.Add(k);
-            held.ExceptWith(down);
+            up.UnionWith(down);
             down.Clear();
         }
-        internal static void Touch(TouchPhase phase, Vector2 pos, bool keep = true)
-        {
-            touch = keep ? new Touch { phase = phase, position = pos } : (Touch?)null;
-        }
+        /// <summary>The touch this frame, or none.</summary>
+        internal static void Touch(TouchPhase? phase) => touch = phase == null ? (Touch?)null : new Touch { phase = phase.Value };
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetMouseButtonDown(int button) => button == 0 && down.Contains(KeyCode.Mouse0);
         public static bool GetMouseButtonUp(int button) => button == 0 && up.Contains(KeyCode.Mouse0) && !down.Contains(KeyCode.Mouse0);

@@ -73,21 +73,20 @@ namespace UnityEngine
         public float x, y, z, w;
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
-        // Only rotations about z are kept exact; eulerAngles reads them back.
+        // Only rotations about z are kept (the scripts turn UI about z); eulerAngles reads them back.
         public static Quaternion Euler(float ex, float ey, float ez)
         {
             double h = ez * Math.PI / 360;
-            return new Quaternion(0, 0, (float)Math.Sin(h), (float)Math.Cos(h)) { ex = ex, ey = ey };
+            return new Quaternion(0, 0, (float)Math.Sin(h), (float)Math.Cos(h));
         }
         public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
-        float ex, ey;
         public Vector3 eulerAngles
         {
             get
             {
                 double deg = 2 * Math.Atan2(z, w) * 180 / Math.PI;
                 deg = ((deg % 360) + 360) % 360;
-                return new Vector3(ex, ey, (float)deg);
+                return new Vector3(0, 0, (float)deg);
             }
         }
     }

@@ -31,7 +31,6 @@ namespace UnityEngine
         public override string ToString() => name;
 
         public static void Destroy(Object obj) => Engine.Destroy(obj);
-        public static void Destroy(Object obj, float t) => Engine.DestroyLater(obj, t);
         public static void DontDestroyOnLoad(Object obj) => Engine.KeepOnLoad(obj);
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Instantiate(original, parent);

@@ -20,7 +20,7 @@ namespace Tests
         {
             GooglePlayDownloader.FetchOBB();
             var seen = Do("scene Loader", "wait 0.1");
-            Assert.DoesNotContain("fetch:", seen.Replace("fetch: expansion files", ""));
+            Assert.DoesNotContain("fetch:", seen);
             Assert.Contains("scene: Title_B", seen);
         }
 
