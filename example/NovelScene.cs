@@ -7,12 +7,20 @@ namespace Example
 {
     public static partial class Scenes
     {
-        static ChangeImage Changeable(GameObject go, string path, float alpha = 0)
+        static ChangeImage Changeable(GameObject go, string path, float alpha = 0, GameObject synchro = null)
         {
             go.Img(null, alpha);
             var change = go.Add<ChangeImage>();
             change.file_path = path;
+            if (synchro != null) go.Add<AlphaSynchroImage>().synchro_obj = synchro;
             return change;
+        }
+
+        /// <summary>A Text whose alpha follows its box's picture.</summary>
+        static void Words(GameObject go, GameObject box)
+        {
+            go.Txt();
+            go.Add<AlphaSynchroText>().synchro_obj = box;
         }
 
         static NameText NameBox(string box, string name, float y)
@@ -20,7 +28,7 @@ namespace Example
             var boxObject = Obj(box, null, -200, y, 240, 60);
             boxObject.Img(Art("Texture/Novel/name_player"), 0);
             var nameObject = Obj(name, boxObject, 0, 0, 220, 50);
-            nameObject.Txt();
+            Words(nameObject, boxObject);
             var text = nameObject.Add<NameText>();
             text.background = new[] { Art("Texture/Novel/name_player"), Art("Texture/Novel/name_heroine") };
             text.name_color = new[] { new Color(0.2f, 0.2f, 0.6f, 1), new Color(0.6f, 0.2f, 0.3f, 1) };
@@ -39,7 +47,7 @@ namespace Example
             var boxObject = Obj(box, null, 0, y, 700, 300);
             boxObject.Img(Art("Texture/Novel/textbox"), alpha);
             var textObject = Obj(text, boxObject, 0, 0, 660, 260);
-            textObject.Txt();
+            Words(textObject, boxObject);
             var scroll = textObject.Add<TextScroll>();
             scroll.obj_collider = collider;
             scroll.flash = flash;
@@ -54,14 +62,14 @@ namespace Example
             var heroine = Obj("HeroineBack", null, -250, -250, 300, 300);
             heroine.Img(Art("Texture/Novel/heroine_back"), 0);
             var body = Obj("body", heroine, 0, 0, 300, 300);
-            Changeable(body, "Texture/Heroine/");
+            Changeable(body, "Texture/Heroine/", 0, heroine);
             foreach (var part in new[] { "mouth", "eye", "brow", "effect_A", "effect_B" })
-                Changeable(Obj(part, body), "Texture/Heroine/");
+                Changeable(Obj(part, body), "Texture/Heroine/", 0, heroine);
 
             var boy = Obj("Boy", null, 0, 0, 600, 1200);
             Changeable(boy, "Texture/Boy/");
             foreach (var part in new[] { "arm", "eye", "mouth", "brow", "effect_A", "effect_B" })
-                Changeable(Obj(part, boy), "Texture/Boy/");
+                Changeable(Obj(part, boy), "Texture/Boy/", 0, boy);
             boy.Add<Boy>();
 
             var tapArea = Obj("TapArea", null, 0, 0, 720, 1280);
@@ -98,7 +106,7 @@ namespace Example
                 choice.second = 0.3f;
                 choice.start_pos = new Vector3(-800, 150 - 200 * i, 0);
                 choice.end_pos = new Vector3(0, 150 - 200 * i, 0);
-                Obj("Text", c, 0, 0, 560, 100).Txt();
+                Words(Obj("Text", c, 0, 0, 560, 100), c);
             }
 
             var menu = Obj("Menu", null, 300, 580, 400, 100);

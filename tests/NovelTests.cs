@@ -23,6 +23,15 @@ namespace Tests
             return output.ToString(start, output.Length - start);
         }
 
+        /// <summary>Taps on until the screen shows those words.</summary>
+        string ReadTo(string words)
+        {
+            string seen = "";
+            for (int i = 0; i < 20 && !seen.Contains(words); i++)
+                seen = Do("tap TapArea", "tap Still", "wait 2", "look");
+            return seen;
+        }
+
         [Fact]
         public void ReadsThePrologueLineByLineThenSavesAndMovesOn()
         {
@@ -36,7 +45,11 @@ namespace Tests
             seen = Do("tap TapArea", "wait 2", "tap TapArea", "wait 0.1", "look");
             Assert.Contains("text TextBox/Text: 私の名前はMio。", seen);
             Assert.Contains("text NameBox/Name: Mio", seen);
+            seen = ReadTo("こうして");
+            Assert.DoesNotContain("NameBox/Name", seen);
+            Assert.DoesNotContain("HeroineBack/body/eye", seen);
             Assert.Contains("Tutorial_Map", ReadToEnd("Tutorial_Map"));
+            Assert.Contains("sound AudioController home", Do("wait 3", "look"));
             var story = DataManager.StoryData;
             Assert.True(story.IsStoryOnBit(0, 1, CharacterName.None, FlagName.read_story_map));
             Assert.True(story.IsStoryOnBit(0, 1, CharacterName.None, FlagName.finish_story));
@@ -68,6 +81,7 @@ namespace Tests
             ToChoice();
             Do("tap Choices_1", "wait 0.5", "tap TapArea", "wait 0.5", "tap TapArea", "wait 2");
             Assert.Contains("image Still Setsuna_still_001 tap", Do("look"));
+            Assert.DoesNotContain("image Boy", ReadTo("二人で並んで"));
             ReadToEnd("StoryMap");
             Assert.True(DataManager.StillData.GetStillBit(CharacterName.Setsuna, 1));
             Assert.Equal(60, DataManager.CharacterData.Getgauge(CharacterName.Setsuna));
@@ -90,9 +104,10 @@ namespace Tests
             story.SaveStoryInfo(FlagName.read_story_map, CharacterName.Setsuna, 1, 1);
             story.SaveStoryInfo(FlagName.release_story_map, CharacterName.Setsuna, 2, 3);
             DataManager.CharacterData.ChangeGauge(CharacterName.Setsuna, 90);
-            Open(CharacterName.Setsuna, 5, 4, "StoryMap", StoryMapMgr.Conditions.END_1);
+            Open(CharacterName.Setsuna, 5, 4, "StoryMap", StoryMapMgr.Conditions.END_2);
+            Assert.Contains("text NameBox/Name: セツナ", Do("tap TapArea", "wait 2", "look"));
             Assert.Contains("PlayAgain", ReadToEnd("PlayAgain"));
-            Assert.True(DataManager.EndingData.IsEndignClear(CharacterName.Setsuna, StoryMapMgr.Conditions.END_1));
+            Assert.True(DataManager.EndingData.IsEndignClear(CharacterName.Setsuna, StoryMapMgr.Conditions.END_2));
             story = DataManager.StoryData;
             Assert.False(story.IsStoryOnBit(1, 1, CharacterName.Setsuna, FlagName.read_story_map));
             Assert.False(story.IsStoryOnBit(2, 3, CharacterName.Setsuna, FlagName.release_story_map));
@@ -123,7 +138,9 @@ namespace Tests
             Assert.Contains("text Choices/Choices_1/Text: 一緒に帰ろう", Do("look"));
 
             Do("tap Menu/triangle", "wait 0.5", "tap Menu/hide", "wait 0.2");
-            Assert.DoesNotContain("image TextBox", Do("look"));
+            var hidden = Do("look");
+            Assert.DoesNotContain("image TextBox", hidden);
+            Assert.DoesNotContain("text ", hidden);
             Do("tap Blackout", "wait 0.2");
             Assert.Contains("image TextBox", Do("look"));
         }
