@@ -107,7 +107,7 @@ namespace Example
             for (int i = 0; i < 3; i++)
                 Obj(i.ToString(), scroll, 0, 0, 600, 1000).Img(Art("Texture/Select/" + (SaveDataConstNumber.CharacterName)i));
             var dialog = Dialog("Dialog", new[] { Art("Texture/Dialog/select") });
-            selector.obj_dialog_charaname = Obj("Name", dialog.gameObject, 0, 60, 500, 60).Txt().gameObject;
+            selector.obj_dialog_charaname = Words(Obj("Name", dialog.gameObject, 0, 60, 500, 60), dialog.gameObject);
             selector.scene = "Home_B";
             selector.BGM = Clip("BGM/home");
             LoadIcon();
@@ -127,9 +127,7 @@ namespace Example
                 buttons.Add(button.Add<CharaChangeButton>());
             }
             var dialog = Dialog("Dialog", new[] { Art("Texture/Dialog/route") });
-            var text = Obj("Text", dialog.gameObject, 0, 40, 520, 240);
-            text.Txt();
-            text.Add<AlphaSynchroText>().synchro_obj = dialog.gameObject;
+            var text = Words(Obj("Text", dialog.gameObject, 0, 40, 520, 240), dialog.gameObject);
             foreach (var b in buttons) b.obj_dialog_text = text;
             SceneButton("Home", "Home_B", -300, -580);
             LoadIcon();

@@ -16,13 +16,6 @@ namespace Example
             return change;
         }
 
-        /// <summary>A Text whose alpha follows its box's picture.</summary>
-        static void Words(GameObject go, GameObject box)
-        {
-            go.Txt();
-            go.Add<AlphaSynchroText>().synchro_obj = box;
-        }
-
         static NameText NameBox(string box, string name, float y)
         {
             var boxObject = Obj(box, null, -200, y, 240, 60);

@@ -65,12 +65,12 @@ namespace Example
             for (int i = 0; i < 2; i++)
             {
                 var row = Obj(i == 0 ? "Candy" : "Capsule", dialog.gameObject, 0, 100 - 150 * i, 520, 120);
-                row.Img(Art("Texture/Item/" + kinds[i]), 0);
+                row.Img(Art("Texture/Item/" + kinds[i]));
                 PlusMinus(row, true);
                 var item = row.Add<ItemItem>();
                 item.item = kinds[i];
-                item.obj_have_num = Obj("Have", row, -200, 0, 80, 40).Txt("00").gameObject;
-                item.obj_item_num = Obj("Use", row, 140, 0, 80, 40).Txt("00").gameObject;
+                item.obj_have_num = Words(Obj("Have", row, -200, 0, 80, 40), row, "00");
+                item.obj_item_num = Words(Obj("Use", row, 140, 0, 80, 40), row, "00");
                 items[i] = item;
             }
             var mgr = Obj("ItemMgr").Add<ItemMgr>();

@@ -51,7 +51,8 @@ namespace Tests
             Boot();
             Do("scene SelectCharacter", "wait 1", "touch 600 640", "drag 550 640", "release 550 640", "wait 0.5", "tap Scroll/0", "wait 0.5");
             Assert.Contains("text Dialog/Name: 兎野田セツナ", Do("look"));
-            Do("tap Dialog/Exit", "wait 0.5", "touch 600 640", "drag 400 640", "drag 200 640", "release 200 640", "wait 0.5", "tap Scroll/1", "wait 0.5");
+            Assert.DoesNotContain("Dialog/Name", Do("tap Dialog/Exit", "wait 0.5", "look"));
+            Do("touch 600 640", "drag 400 640", "drag 200 640", "release 200 640", "wait 0.5", "tap Scroll/1", "wait 0.5");
             Assert.Contains("text Dialog/Name: 春宮カルマ", Do("look"));
             Assert.Contains("scene: NovelPart", Do("tap Dialog/Ok", "wait 2"));
             Assert.Equal(CharacterName.Karuma, DataManager.CharacterData.GetCaptureCharacter());

@@ -61,6 +61,7 @@ namespace Tests
             var seen = Do("tap GoItem", "wait 1", "look");
             Assert.Contains("scene Item", seen);
             Assert.Contains("image GoItem item_B", seen);
+            Assert.DoesNotContain("NoItem", seen);
             Do("tap Candy/Plus", "tap Candy/Plus", "tap Candy/Plus", "wait 0.2");
             seen = Do("look");
             Assert.Contains("text ItemDialog/Candy/Use: 02", seen);
@@ -72,6 +73,15 @@ namespace Tests
             Assert.DoesNotContain("scene Item", seen);
             Assert.Contains("image GoItem item_A", seen);
             Assert.Contains("text Gauge/Dark: 60%", seen);
+        }
+
+        [Fact]
+        public void WithNoItemsOnlyTheNoItemTextShows()
+        {
+            Home(0);
+            var seen = Do("tap GoItem", "wait 1", "look");
+            Assert.Contains("text ItemDialog/NoItem", seen);
+            Assert.DoesNotContain("ItemDialog/Candy", seen);
         }
 
         [Fact]
