@@ -86,7 +86,7 @@ public class CharaChangeButton : MonoBehaviour {
 			Dialog.DialogResult result = dialog.GetState ();
 			if (result != Dialog.DialogResult.NONE) {
 				if (result == Dialog.DialogResult.OK) {
-					Gauge.chara_data.ChangeCaptureCharacter (character);
+					DataManager.CharacterData.ChangeCaptureCharacter (character);
 					// -1 appears to force the gauge display to redraw for the new character.
 					Gauge.old_gauge = -1;
 					Debug.Log ("Change: " + character);

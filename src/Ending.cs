@@ -57,10 +57,12 @@ public class Ending : MonoBehaviour
         {
             "S_ed_movie.mp4" ,
             "K_ed_movie.mp4" ,
-            "T_ed_movie.mp4"
+            "T_ed_movie.mp4" ,
+            "O_ed_movie.mp4" ,
+            "L_ed_movie.mp4"
         };
 
-        // Only three movies are listed, so the captured character's enum value must be 0 to 2.
+        // One movie a character, indexed by the captured character's enum value.
         MediaControl.m_strFileName = ed_movie[(int)DataManager.CharacterData.GetCaptureCharacter()];
         // Config volume is stored as 0 to 100 and the player takes 0 to 1.
         MediaControl.SetVolume(DataManager.ConfigData.GetBgmVolume() / 100f);

@@ -1,6 +1,7 @@
 // Stand-ins for the outside plug-ins the scripts call: GodTouch (touch input, fed by the engine
 // stand-in), UnityEngine.Advertisements (ads: ready, and Show reports Finished unless a test sets
-// otherwise), MediaPlayerCtrl (a movie player: plays its file for a fixed length of game time),
+// otherwise), MediaPlayerCtrl (a movie player: plays its file, where StreamingAssets holds it,
+// for a fixed length of game time),
 // UnityEngine.Video (declared only), SocialConnector (the share sheet: prints the share) and
 // GooglePlayDownloader (expansion files kept in a folder of the data folder; FetchOBB, standing
 // in for the store, writes them there).
@@ -59,7 +60,8 @@ namespace SocialConnector
     }
 }
 
-/// <summary>Plays m_strFileName for Seconds of game time; IsEnd is true after that.</summary>
+/// <summary>Plays m_strFileName from StreamingAssets for Seconds of game time; IsEnd is true after
+/// that. A name with no file there is missing and never ends.</summary>
 public class MediaPlayerCtrl : Behaviour
 {
     public const float Seconds = 5f;
@@ -70,6 +72,11 @@ public class MediaPlayerCtrl : Behaviour
 
     public void Play()
     {
+        if (!File.Exists(Path.Combine(Application.streamingAssetsPath, m_strFileName)))
+        {
+            Engine.Output("movie missing: " + m_strFileName);
+            return;
+        }
         if (since < 0) since = Time.time;
         Engine.Output("movie: " + m_strFileName + " " + volume.ToString(System.Globalization.CultureInfo.InvariantCulture));
     }

@@ -64,6 +64,7 @@ namespace Tests
         public void RouteChangeOpensAsEndingsAllow()
         {
             Captured(CharacterName.Setsuna);
+            DataManager.CharacterData.ChangeGauge(CharacterName.Setsuna, 100);
             var seen = Do("scene Home_B", "wait 1", "tap Karute", "wait 2", "look");
             Assert.Contains("scene: Karute", seen);
             Assert.DoesNotContain("image 1/Button", seen);
@@ -72,6 +73,7 @@ namespace Tests
 
             var end = DataManager.EndingData;
             for (int i = 0; i < 3; i++) end.SaveClearEnding((CharacterName)i, StoryMapMgr.Conditions.END_2);
+            DataManager.CharacterData.ChangeGauge(CharacterName.Setsuna, 50); // as the ending restarts him
             Assert.Contains("image 4/Button Touya tap", Do("scene Karute", "wait 1", "look"));
             Assert.DoesNotContain("image 5/Button", Do("look"));
 
@@ -79,6 +81,7 @@ namespace Tests
             Assert.Contains("text Dialog/Text: カルマのルートに変更しますか？", seen);
             Assert.Contains("scene: NovelPart", Do("tap Dialog/Ok", "wait 2"));
             Assert.Equal(CharacterName.Karuma, DataManager.CharacterData.GetCaptureCharacter());
+            Assert.Equal(50, DataManager.CharacterData.Getgauge(CharacterName.Setsuna));
             Assert.True(DataManager.StoryData.IsStoryOnBit(1, 1, CharacterName.Karuma, FlagName.release_story_map));
         }
 

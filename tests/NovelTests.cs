@@ -119,6 +119,16 @@ namespace Tests
         }
 
         [Fact]
+        public void TouyasLastEndingPlaysHisMovieThenPlayAgain()
+        {
+            DataManager.CheckStart();
+            DataManager.CharacterData.ChangeCaptureCharacter(CharacterName.Touya);
+            Open(CharacterName.Touya, 1, 7, "StoryMap", StoryMapMgr.Conditions.END_3);
+            Assert.Contains("movie: O_ed_movie.mp4", ReadToEnd("Ending") + Do("wait 8"));
+            Assert.Contains("scene: PlayAgain", Do("tap Thanks", "wait 2"));
+        }
+
+        [Fact]
         public void RereadFromBookshelfSavesNothing()
         {
             Open(CharacterName.Tayuta, 1, 1, "Bookshelf");
