@@ -42,8 +42,13 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, name = texture.name };
+        /// <summary>Refuses a rectangle that reaches past the texture's edge.</summary>
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            if (rect.x < 0 || rect.y < 0 || rect.x + rect.width > texture.width || rect.y + rect.height > texture.height)
+                throw new ArgumentException($"the sprite's rectangle lies outside the texture {texture.name} ({texture.width}x{texture.height})");
+            return new Sprite { texture = texture, name = texture.name };
+        }
     }
 
     public class AudioClip : Object
@@ -54,7 +59,9 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1;
+        float level = 1;
+        /// <summary>Kept within 0 to 1.</summary>
+        public float volume { get => level; set => level = Math.Clamp(value, 0f, 1f); }
         public bool loop;
         float start = -1;
         readonly List<(AudioClip clip, float end)> shots = new List<(AudioClip, float)>();

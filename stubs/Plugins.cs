@@ -85,7 +85,6 @@ public class MediaPlayerCtrl : Behaviour
         if (since >= 0) played += Time.time - since;
         since = -1;
     }
-    public void Stop() { played = 0; since = -1; }
     public void SetVolume(float v) { volume = v; }
     public bool IsEnd() => played + (since >= 0 ? Time.time - since : 0) >= Seconds;
 }

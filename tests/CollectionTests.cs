@@ -113,7 +113,8 @@ namespace Tests
             Assert.Contains("scene: NovelPart", Do("tap Again", "wait 5"));
             Assert.Equal("StoryMap", NovelPartMgr.scene);
             Assert.Equal(1, NovelPartMgr.story_info.story);
-            Assert.Contains("scene: Karute", Do("scene PlayAgain", "wait 3.5", "tap CharaSelect", "wait 5"));
+            Assert.Contains("blocked Again", Do("scene PlayAgain", "tap Again"));
+            Assert.Contains("scene: Karute", Do("wait 3.5", "tap CharaSelect", "wait 5"));
         }
 
         [Fact]
