@@ -180,9 +180,12 @@ public class AudioController : MonoBehaviour {
 		this.old_scene = scene;
 	}
 	/// <summary>
-	/// With fade the clip starts at volume 0 and rises to the configured level.
+	/// With fade the clip starts at volume 0 and rises to the configured level. A fading StopBGM
+	/// still running is cancelled, so it does not stop the new clip.
 	/// </summary>
 	public void PlayBGM(AudioClip audio, bool fade = false) {
+		bgm_stop = false;
+		this.is_fade_out = false;
 		audio_sourse[BGM].clip = audio;
 		audio_sourse[BGM].Play();
 		if (!fade) {
@@ -239,6 +242,8 @@ public class AudioController : MonoBehaviour {
 	public void FadeOut() {
 		this.is_fade_out = true;
 		this.time_elapsed = 0.0f;
+		// Rate that takes the current volume to 0 in fade_second.
+		plus_volume = audio_sourse[BGM].volume / this.fade_second;
 	}
 	public void FadeIn() {
 		this.is_fade_in = true;

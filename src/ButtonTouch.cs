@@ -15,6 +15,9 @@ public class ButtonTouch : MonoBehaviour
    
     //シーン移動フラグ
     bool secne_flag;
+    // Whether the current touch began on the button; sliding onto it from outside never sets the
+    // move flag.
+    bool touch_on_button;
     //移動フラグをオンにするまでに必
     const float LIMIT_TIME = 1f;
     //タッチ判定を制限する用の時間
@@ -50,7 +53,8 @@ public class ButtonTouch : MonoBehaviour
             // The hit test needs the touch point in the same space as the collider.
             touch_point.y = GodTouch.GodTouch.GetPosition().y;
             //ボタンの当たり判定処理
-            if (obj.gameObject.GetComponent<PolygonCollider2D>().OverlapPoint(touch_point))
+            touch_on_button = obj.gameObject.GetComponent<PolygonCollider2D>().OverlapPoint(touch_point);
+            if (touch_on_button)
             {
                 //移動フラグをオン
                 secne_flag = true;             
@@ -78,7 +82,7 @@ public class ButtonTouch : MonoBehaviour
                 secne_flag = false;
             }
             //ボタン周辺で移動フラグオン
-            else if(obj.gameObject.GetComponent<PolygonCollider2D>().OverlapPoint(touch_point))             
+            else if(touch_on_button && obj.gameObject.GetComponent<PolygonCollider2D>().OverlapPoint(touch_point))             
             {
                 secne_flag = true;
             }

@@ -28,7 +28,7 @@ public class ChangePng : MonoBehaviour {
     // Use this for initialization
     void Start () {
         //テキストの中をロードする
-        using (StreamReader sr = new StreamReader(Application.dataPath + "/Resources/SolvetoText.txt",Encoding.UTF8)) {
+        using (StringReader sr = new StringReader((Resources.Load("SolvetoText") as TextAsset).text)) {
             list = new ArrayList();
             while((line = sr.ReadLine()) != null)
             {

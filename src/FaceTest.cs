@@ -61,12 +61,12 @@ public class FaceTest : MonoBehaviour
                 // "Texture/NovelPart/Heroine/H_eye007".
                 string texture_path_name = "Texture/NovelPart/Heroine/" + list_name[i] + string.Format("{0:000}", list_id[i]);
 
-                // Textures are reloaded and a new sprite is created every frame, even when the ID
-                // has not changed.
+                // Textures are reloaded every frame, but a new sprite is made only when the part's
+                // texture has changed.
                 loaded_texture = Resources.Load(texture_path_name) as Texture2D;
 
                 //==テクスチャがあるかどうか==
-                if(loaded_texture != null)
+                if(loaded_texture != null && (list_obj[i].sprite == null || list_obj[i].sprite.texture != loaded_texture))
                 {
                     //==テクスチャを貼る==
                     list_obj[i].gameObject.SetActive(true);

@@ -14,9 +14,9 @@ public class GoItem : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (tap.IsTapped () ) {
-			// Loaded additively so the current scene stays underneath; each tap loads another
-			// copy.
+		if (tap.IsTapped () && SceneManager.GetActiveScene ().name != "Item") {
+			// Loaded additively so the current scene stays underneath; while it is open, a tap
+			// loads no other copy.
 			SceneManager.LoadScene ("Item", LoadSceneMode.Additive);
 		}
 		Scene senescene = SceneManager.GetActiveScene();

@@ -68,8 +68,8 @@ public class HomeMgr : MonoBehaviour {
 				}
 			}
 			for (int i = 0; i < boy_pattern; i++) {
-				// Missing lines become empty so Split below still works.
-				pattern_data [ i ] = string.Empty;
+				// Missing lines get eight empty fields, as with no file, so Split below still works.
+				pattern_data [ i ] = ",,,,,,,";
 				if (tr.Peek () > -1) {
 					pattern_data [ i ] = tr.ReadLine ();
 				}
@@ -100,10 +100,9 @@ public class HomeMgr : MonoBehaviour {
 		int num;
 
 		while (true) {
-			// Rerolls until it differs from the last pattern; with boy_pattern of 1 and old_num of
-			// 0 this never ends.
+			// Rerolls until it differs from the last pattern, unless there is only one pattern.
 			num = (int)((UnityEngine.Random.value * 100) % boy_pattern);
-			if (num != old_num) {
+			if (num != old_num || boy_pattern == 1) {
 				break;
 			}
 		}

@@ -341,7 +341,7 @@ public static void LoadResource(){
 			choices_mgr.Appear ();
 			if (!string.IsNullOrEmpty (log.name)) {
 				if (show_heroine) {
-					heroine_back.color = color;
+					heroine_back.color = new Color (1, 1, 1, heroine_back_alpha);
 				}
 				obj_nomal_name.transform.parent.gameObject.GetComponent<Image> ().color = color;
 			}
@@ -360,7 +360,9 @@ public static void LoadResource(){
 			read_next = false;
 			if (sr.Peek () > -1) {
 				line = sr.ReadLine ();
-				val = line.Split (',');
+				// Padded with empty fields, so a short row such as a blank line is skipped below
+				// instead of indexing past the array.
+				val = (line + new string (',', CSV_VAL)).Split (',');
 			} else {
 				//シーン移動の再、CSVのフラグを下げておく
 				if (!go_next_scene) {

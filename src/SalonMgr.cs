@@ -19,7 +19,7 @@ public class SalonMgr : MonoBehaviour
     };
 
     /// <summary>
-    /// Frame counts per animation set; all three sets are allocated with SD_A_NUM frames.
+    /// Frame counts per animation set.
     /// </summary>
     public const int SD_A_NUM = 8;
     public const int SD_B_NUM = 10;
@@ -70,7 +70,7 @@ public class SalonMgr : MonoBehaviour
         }
         for (int i = 0; i < resource.sd_B.Length; i++)
         {
-            resource.sd_B[i] = new Sprite[SD_A_NUM];
+            resource.sd_B[i] = new Sprite[SD_B_NUM];
             for (int j = 0; j < resource.sd_B[i].Length; j++)
             {
                 string path = file_path + boy_initial[i] + "_SD_B/" + boy_initial[i]
@@ -90,7 +90,7 @@ public class SalonMgr : MonoBehaviour
         }
         for (int i = 0; i < resource.sd_C.Length; i++)
         {
-            resource.sd_C[i] = new Sprite[SD_A_NUM];
+            resource.sd_C[i] = new Sprite[SD_C_NUM];
             for (int j = 0; j < resource.sd_C[i].Length; j++)
             {
                 string path = file_path + boy_initial[i] + "_SD_C/" + boy_initial[i]

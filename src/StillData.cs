@@ -87,7 +87,7 @@ public class StillData {
         Int16 now_flag = characterstill[(int)character_name].still;
 
         //たっていなかったらfalse、たっていたらtrue
-        return ((now_flag & target_flag) > 0);
+        return ((now_flag & target_flag) != 0);
     }
 
     //引数：キャラクター名

@@ -403,9 +403,10 @@ public class StoryData
     /// <returns>第何話か</returns>
     private int ClearStoryCount(SaveDataConstNumber.CharacterName name, int chapter, SaveDataConstNumber.FlagName flag_name)
     {
+        // Stops at episode 32, the last bit, so a fully set chapter does not wrap the shift.
         int story = 0;
         //話数を調べてます
-        for (; IsStoryOnBit(chapter, story + 1, name, flag_name); story++)
+        for (; story != 31 && IsStoryOnBit(chapter, story + 1, name, flag_name); story++)
             ;
 
         return story;

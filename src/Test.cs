@@ -59,7 +59,11 @@ public class Test : MonoBehaviour {
         Texture2D tex = new Texture2D(0, 0);
 
         //2Dテクスチャにファイルの内容を読み込ませる
-        tex.LoadImage(image);
+        // A file still being written does not decode, so it is read again each frame until it does.
+        while (!tex.LoadImage(image)) {
+            yield return null;
+            image = File.ReadAllBytes("ScreenShot.png");
+        }
 
         //2Dテクスチャを使ってスプライトを作る
         Sprite sprite = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));

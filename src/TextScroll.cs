@@ -67,6 +67,7 @@ public class TextScroll : MonoBehaviour
             {
                 letter = str_length;
                 is_go_next = true;
+                text.text = str;
             }
             time_elapsed += Time.deltaTime;
 

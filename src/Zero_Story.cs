@@ -48,7 +48,7 @@ public class Zero_Story : MonoBehaviour
         // max_black is set in the inspector on a 0–255 scale and turned into a 0–1 colour value
         // here.
         max_black /= 255;
-        plus_color = max_black - 1 / second;
+        plus_color = (max_black - 1) / second;
         Debug.Log("plus: " + plus_color);
         image = this.GetComponent<Image>();
         image.color = new Color(max_black, max_black, max_black, 1);

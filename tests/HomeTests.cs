@@ -34,6 +34,22 @@ namespace Tests
         }
 
         [Fact]
+        public void HomeWithoutItsChapterLinesOrWithOnePatternStillShows()
+        {
+            Captured(CharacterName.Setsuna);
+            for (int c = 1; c <= 5; c++) DataManager.StoryData.ChapterClear(FlagName.clear_story_map, CharacterName.Setsuna, c);
+            var seen = Do("scene Home_B", "wait 1", "look");
+            Assert.DoesNotContain("exception", seen);
+            Assert.DoesNotContain("image Boy/eye", seen);
+
+            DataManager.StoryData.ChapterReset(FlagName.clear_story_map, CharacterName.Setsuna, 5);
+            Do("scene Home_B");
+            Object.FindObjectOfType<HomeMgr>().boy_pattern = 1;
+            var first = Line(Do("wait 3", "look"));
+            Assert.Equal(first, Line(Do("tap BoyTap", "wait 3", "look")));
+        }
+
+        [Fact]
         public void SalonButtonLoadsOnReleaseButNotAfterSlidingOff()
         {
             Captured(CharacterName.Setsuna);
@@ -42,6 +58,7 @@ namespace Tests
             Assert.Contains("image SalonButton/after(Clone) salon_after", seen);
             Assert.DoesNotContain("Salon", Do("drag 400 900", "release 400 900", "wait 1").Replace("SalonButton", ""));
             Assert.Contains("image SalonButton/before(Clone) salon_before", Do("look"));
+            Assert.DoesNotContain("scene: Salon", Do("touch 400 900", "drag 80 560", "release 80 560", "wait 1"));
             Assert.Contains("scene: Salon", Do("touch 80 560", "release 80 560", "wait 1"));
         }
 

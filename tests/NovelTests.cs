@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static SaveDataConstNumber;
@@ -86,6 +87,16 @@ namespace Tests
             Assert.True(DataManager.StillData.GetStillBit(CharacterName.Setsuna, 1));
             Assert.Equal(60, DataManager.CharacterData.Getgauge(CharacterName.Setsuna));
             Assert.True(DataManager.StoryData.IsStoryOnBit(1, 1, CharacterName.Setsuna, FlagName.read_story_map));
+        }
+
+        [Fact]
+        public void BlankRowIsSkipped()
+        {
+            Open(CharacterName.Setsuna, 1, 1, "StoryMap");
+            var reader = new System.IO.StringReader("\n0,,,次の行。\n");
+            typeof(NovelPartMgr).GetField("sr", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Object.FindObjectOfType<NovelPartMgr>(), reader);
+            Assert.Contains("text TextBox/Text: 次の行。", ReadTo("次の行。"));
+            Assert.DoesNotContain("exception", output.ToString());
         }
 
         [Fact]

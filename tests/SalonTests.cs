@@ -20,6 +20,8 @@ namespace Tests
         public void TappingTheWaitingBoyCollectsTheReadyHearts()
         {
             Captured();
+            Assert.Equal(SalonMgr.SD_B_NUM, SalonMgr.resource.sd_B[1].Length);
+            Assert.Equal(SalonMgr.SD_C_NUM, SalonMgr.resource.sd_C[1].Length);
             var seen = Do("scene Salon", "wait 1", "look");
             Assert.Contains("image SD/heart_2", seen);
             Assert.Contains("text HeartTime: --:--", seen);

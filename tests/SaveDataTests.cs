@@ -40,6 +40,8 @@ namespace Tests
 
             story.SaveStoryInfo(FlagName.read_story_map, CharacterName.Kisaragi, 1, 1);
             Assert.Equal(new[] { 1, 2 }, story.GetCurrentStory(CharacterName.Kisaragi));
+            story.ChapterClear(FlagName.clear_story_map, CharacterName.Kisaragi, 1);
+            Assert.Equal(new[] { 1, 32 }, story.GetCurrentStory(CharacterName.Kisaragi));
             Assert.False(story.IsStoryOnBit(1, 1, CharacterName.Touya, FlagName.read_story_map));
 
             story.ChapterReset(FlagName.release_story_map, CharacterName.Karuma, 1);

@@ -26,6 +26,12 @@ namespace Tests
             Assert.Contains("scene: Home_B", seen);
             Assert.Contains("sound Title_BGM title", seen);
             Assert.DoesNotContain("sound Title_BGM", Do("scene Salon", "wait 0.2", "look"));
+
+            Do("scene Title", "wait 4");
+            GameObject.Find("Title_BGM").GetComponent<AudioSource>().Stop();
+            seen = Do("wait 0.5", "touch 300 500", "wait 5");
+            Assert.Single(seen.Split('\n'), l => l.StartsWith("scene: Movie"));
+            Assert.DoesNotContain("scene: Home_B", seen);
         }
 
         [Fact]
@@ -52,6 +58,10 @@ namespace Tests
             Assert.True(ctrl.IsPlayingBGM());
             Do("wait 0.5");
             Assert.False(ctrl.IsPlayingBGM());
+
+            Do("scene NovelPart", "wait 1");
+            ctrl.StopBGM(true);
+            Assert.Contains("sound AudioController home 0.5", Do("wait 0.2", "scene Home_B", "wait 1", "look"));
         }
 
         [Fact]
@@ -60,6 +70,10 @@ namespace Tests
             var seen = Do("scene FaceTest", "wait 0.2", "tap eye/Plus", "wait 0.1", "look");
             Assert.Contains("text eye/Text: 2", seen);
             Assert.Contains("image FaceTest/eye H_eye002", seen);
+            var eye = GameObject.Find("FaceTest/eye").GetComponent<Image>();
+            var sprite = eye.sprite;
+            Do("wait 0.1");
+            Assert.Same(sprite, eye.sprite);
             seen = Do("tap eye/Minus", "tap eye/Minus", "tap eye/Minus", "wait 0.1", "look");
             Assert.Contains("text eye/Text: 0", seen);
             Assert.DoesNotContain("image FaceTest/eye", seen);

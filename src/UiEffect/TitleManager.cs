@@ -100,7 +100,7 @@ namespace UiEffect
             yield return new WaitForSeconds(wait_first_fade_in);
 
             float first_fade_out_pase = 1f / first_fade_per_second;
-            float first_fade_out_wait = first_fade_in / first_fade_per_second;
+            float first_fade_out_wait = first_fade_out / first_fade_per_second;
 
             //ロゴが消えてフェードイン
             for (int i = 0; i < (int)first_fade_per_second; i++)
@@ -143,6 +143,10 @@ namespace UiEffect
 
                 //画面押して円が大きくなって次の画面に切り替わるよう
                 yield return new WaitUntil(TAP);
+                // The music ended before a tap: the movie is loading, so the title stops here.
+                if (!audio.isPlaying) {
+                    yield break;
+                }
 
                 circle.GetComponent<RectTransform>().localPosition = touch_point;
                 circle_image.color = new Color(1, 1, 1, 1);
@@ -170,10 +174,11 @@ namespace UiEffect
 		//画面を押したかつ、音がならなくなったかを調べる
 		private bool TAP()
 		{
-			// If the title music ends before a tap, the movie scene is loaded.
+			// If the title music ends before a tap, the movie scene is loaded once and the wait ends.
 			if (!audio.isPlaying) {
                 //ストーリー開始(スキップされてる)
                 SceneManager.LoadSceneAsync("Movie");
+                return true;
             }
 
 			if (GodTouch.GodTouch.GetPhase () == GodTouch.GodPhase.Began) {
