@@ -12,12 +12,12 @@ public class CharacterData
     //コンストラクタ
     public CharacterData()
     {
-        character_status = new int[5];
+        character_status = new int[SaveDataConstNumber.ConstList.MAX_CHARACTER];
 
-        for(int i = 0; i < 5; i++)
+        for(int i = 0; i < SaveDataConstNumber.ConstList.MAX_CHARACTER; i++)
         {
             // Every gauge starts at 50.
-            character_status[i] = 50;
+            character_status[i] = SaveDataConstNumber.ConstList.DEFAULT_GAUGE_NUM;
         }
 
         CaptureCharacter = SaveDataConstNumber.CharacterName.None;
@@ -48,15 +48,15 @@ public class CharacterData
         Debug.Log("ChangeGauge呼ばれました:" + character_status[((int)character_name)] + " → " + gauge_num);
 
         //ゲージを少なくなったとき
-        if (gauge_num < 0)
+        if (gauge_num < SaveDataConstNumber.ConstList.MIN_GAUGE_NUM)
         {
-            character_status[((int)character_name)] = 0;
+            character_status[((int)character_name)] = SaveDataConstNumber.ConstList.MIN_GAUGE_NUM;
             DataManager.Save<CharacterData>(SaveDataConstNumber.DataKeyName.character_data, this);
         }
         //ゲージを増やしたとき
-        else if (gauge_num > 100)
+        else if (gauge_num > SaveDataConstNumber.ConstList.MAX_GAUGE_NUM)
         {
-            character_status[((int)character_name)] = 100;
+            character_status[((int)character_name)] = SaveDataConstNumber.ConstList.MAX_GAUGE_NUM;
             DataManager.Save<CharacterData>(SaveDataConstNumber.DataKeyName.character_data, this);
         }
         else

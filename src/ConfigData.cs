@@ -22,11 +22,11 @@ public class ConfigData {
     //ゲームを立ち上げた段階で呼ぶ必要があり
     public ConfigData() {
         //初期化
-        config.player_name = "イチカ";
-        config.se_volume = 50;
-        config.bgm_volume = 50;
+        config.player_name = SaveDataConstNumber.ConstList.DEFAULT_PLAYER_NAME;
+        config.se_volume = SaveDataConstNumber.ConstList.DEFAULT_SE_VOLUME;
+        config.bgm_volume = SaveDataConstNumber.ConstList.DEFAULT_BGM_VOLUME;
         //プレイヤーを表示する
-        config.show_player = true;
+        config.show_player = SaveDataConstNumber.ConstList.DEFAULT_SHOW_PLAYER;
 
         Debug.Log("ConfigDataのコンストラクタが呼ばれました");
     }
@@ -53,7 +53,7 @@ public class ConfigData {
     public bool ChangeName(string name) {
         // Names are measured in bytes, not characters, so the 10-byte limit allows fewer multibyte
         // characters; a rejected name is not saved.
-        if (StringCut.GetByteCount(name) > 10) return false;
+        if (StringCut.GetByteCount(name) > SaveDataConstNumber.ConstList.MAX_NAME_BYTE) return false;
         config.player_name = name;
         DataManager.Save<ConfigData>(SaveDataConstNumber.DataKeyName.config_data, this);
         return true;

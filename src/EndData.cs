@@ -35,13 +35,13 @@ public class EndData {
     //#####コンストラクタ#####
     public EndData() {
         //フィールドを初期化
-        CharacterEndingData = new EndingData[5];//主人公1人、サブ4人の計5人
+        CharacterEndingData = new EndingData[SaveDataConstNumber.ConstList.MAX_CHARACTER];//主人公1人、サブ4人の計5人
 
         // Five characters, each with sixteen ending slots.
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < SaveDataConstNumber.ConstList.MAX_CHARACTER; i++)
         {
             //全キャラ分のエンディング数に初期化
-            CharacterEndingData[i] = new EndingData(16);
+            CharacterEndingData[i] = new EndingData(SaveDataConstNumber.ConstList.MAX_ENDING_RANGE);
         }
 
         Debug.Log("EndDataのコンストラクタが呼ばれました");
@@ -52,16 +52,16 @@ public class EndData {
     public bool IsEndignClear(SaveDataConstNumber.CharacterName character_name ,StoryMapMgr.Conditions ending_no) {
         // Only conditions 3 to 7 are endings; they map to bits 0 to 4, e.g. condition 5 is bit 2
         // (mask 4).
-        if ((int)ending_no < 3 || (int)ending_no > 7)
+        if (ending_no < StoryMapMgr.Conditions.END_1 || ending_no > StoryMapMgr.Conditions.END_5)
         {
             return false;
         }
 
-        UInt16 scale = (ushort)(1 << ((int)ending_no - 3));
+        UInt16 scale = (ushort)(1 << (ending_no - StoryMapMgr.Conditions.END_1));
 
         UInt16 target_info = 0;
         // A character outside Ichika..Rin leaves the mask at 0, so the answer is false.
-        if ((int)character_name >= (int)SaveDataConstNumber.CharacterName.Ichika && (int)character_name <= (int)SaveDataConstNumber.CharacterName.Rin)
+        if (character_name >= SaveDataConstNumber.CharacterName.Ichika && character_name <= SaveDataConstNumber.CharacterName.Rin)
         {
             //指定キャラクターのエンディング情報を代入
             target_info = CharacterEndingData[(int)character_name].ClearEndingInfo;
@@ -76,7 +76,7 @@ public class EndData {
     {
         int clear_Flag_num = 0;
 
-        if ((int)character_name >= (int)SaveDataConstNumber.CharacterName.Ichika && (int)character_name <= (int)SaveDataConstNumber.CharacterName.Rin)
+        if (character_name >= SaveDataConstNumber.CharacterName.Ichika && character_name <= SaveDataConstNumber.CharacterName.Rin)
         {
 
 
@@ -95,13 +95,13 @@ public class EndData {
 
             int size = SaveDataConstNumber.ConstList.MAIN_END_RANGE;
 
-            if ((int)character_name >= (int)SaveDataConstNumber.CharacterName.Hayate)
+            if (character_name >= SaveDataConstNumber.CharacterName.Hayate)
             {
                 size = SaveDataConstNumber.ConstList.SUB_END_RANGE;
             }
 
             //割合を返す
-            return ((int)((double)clear_Flag_num / (double)size * 100));
+            return ((int)((double)clear_Flag_num / size * 100));
         }
 
         return 0;
@@ -114,16 +114,16 @@ public class EndData {
     public void SaveClearEnding(SaveDataConstNumber.CharacterName character_name, StoryMapMgr.Conditions ending_no)
     {
         //主人公番号が引数に正しいものがはいっていたら
-        if((int)character_name >= (int)SaveDataConstNumber.CharacterName.Ichika && (int)character_name <= (int)SaveDataConstNumber.CharacterName.Rin)
+        if(character_name >= SaveDataConstNumber.CharacterName.Ichika && character_name <= SaveDataConstNumber.CharacterName.Rin)
         {
             //エンディングの番号が3〜7以内以外は何もしない
-            if((int)ending_no < 3 || (int)ending_no > 7)
+            if(ending_no < StoryMapMgr.Conditions.END_1 || ending_no > StoryMapMgr.Conditions.END_5)
             {
                 return;
             }
 
             // Shifted to a 0-based bit index to match IsEndignClear.
-            ending_no = (StoryMapMgr.Conditions)((int)ending_no - 3);
+            ending_no = (StoryMapMgr.Conditions)(ending_no - StoryMapMgr.Conditions.END_1);
 
             //保存している変数に引数に入っているビットをくわえる
             CharacterEndingData[(int)character_name].ClearEndingInfo |= (UInt16)(1 << (int)ending_no);
@@ -139,9 +139,9 @@ public class EndData {
     /// </summary>
     public string GetEndingName(SaveDataConstNumber.CharacterName character_name ,StoryMapMgr.Conditions ending_no)
     {
-        if ((int)character_name >= (int)SaveDataConstNumber.CharacterName.Ichika && (int)character_name <= (int)SaveDataConstNumber.CharacterName.Rin)
+        if (character_name >= SaveDataConstNumber.CharacterName.Ichika && character_name <= SaveDataConstNumber.CharacterName.Rin)
         {
-            if((int)ending_no < 3 || (int)ending_no > 7)
+            if(ending_no < StoryMapMgr.Conditions.END_1 || ending_no > StoryMapMgr.Conditions.END_5)
             {
                 // Unlike the other methods, a bad condition here throws instead of returning a
                 // default.
@@ -149,7 +149,7 @@ public class EndData {
             }
             else
             {
-                int end_no = (int)ending_no - 3;
+                int end_no = ending_no - StoryMapMgr.Conditions.END_1;
                 return CharacterEndingData[(int)character_name].EndingName[end_no];
             }
         }
@@ -162,7 +162,7 @@ public class EndData {
     //引数：キャラクター名
     //返り値：なし
     public void ResetEndingInfo(SaveDataConstNumber.CharacterName character_name) {
-        if((int)character_name >= (int)SaveDataConstNumber.CharacterName.Ichika && (int)character_name <= (int)SaveDataConstNumber.CharacterName.Rin)
+        if(character_name >= SaveDataConstNumber.CharacterName.Ichika && character_name <= SaveDataConstNumber.CharacterName.Rin)
         {
             CharacterEndingData[(int)character_name].ClearEndingInfo = 0;
             DataManager.Save<EndData>(SaveDataConstNumber.DataKeyName.end_data, this);
@@ -175,7 +175,7 @@ public class EndData {
         //エンディングナンバーを1減らす
         ending_no--;
         //キャラクター名が決められた値ならキャラクターのensndingnameのending_noに決められた名前を格納
-        if((int)character_name >= (int)SaveDataConstNumber.CharacterName.Ichika && (int)character_name <= (int)SaveDataConstNumber.CharacterName.Rin)
+        if(character_name >= SaveDataConstNumber.CharacterName.Ichika && character_name <= SaveDataConstNumber.CharacterName.Rin)
         {
             if(ending_no >= 0 && ending_no < CharacterEndingData[(int)character_name].EndingNum)
             {

@@ -10,11 +10,11 @@ public class ItemData {
 
     [SerializeField]
     public ItemData() {
-        item = new int[3];
+        item = new int[SaveDataConstNumber.ConstList.TYPE_NUM_ITEM];
 
-        item[0] = 0;
-        item[1] = 0;
-        item[2] = 0;
+        item[0] = SaveDataConstNumber.ConstList.DEFAULT_CAPSULE;
+        item[1] = SaveDataConstNumber.ConstList.DEFAULT_CANDY;
+        item[2] = SaveDataConstNumber.ConstList.DEFAULT_HEART;
 
         Debug.Log("ItemDataのコンストラクタが呼ばれました");
     }
@@ -30,10 +30,10 @@ public class ItemData {
     public bool PlusItem(SaveDataConstNumber.Itemname item_name, int plus_num) {
         // Adding past 999 caps at 999, saves, and returns false even though the stored count still
         // changed.
-        if (GetItemData(item_name) + plus_num > 999)
+        if (GetItemData(item_name) + plus_num > SaveDataConstNumber.ConstList.MAX_NUM_ITEM)
         {
 
-            item[(int)item_name] = 999;
+            item[(int)item_name] = SaveDataConstNumber.ConstList.MAX_NUM_ITEM;
             DataManager.Save<ItemData>(SaveDataConstNumber.DataKeyName.item_data, this);
             return (false);
         }
@@ -59,9 +59,9 @@ public class ItemData {
     //引数：なし
     //返り値：なし
     public void ResetItem() {
-        item[0] = 0;
-        item[1] = 0;
-        item[2] = 0;
+        item[0] = SaveDataConstNumber.ConstList.DEFAULT_CAPSULE;
+        item[1] = SaveDataConstNumber.ConstList.DEFAULT_CANDY;
+        item[2] = SaveDataConstNumber.ConstList.DEFAULT_HEART;
         DataManager.Save<ItemData>(SaveDataConstNumber.DataKeyName.item_data, this);
     }
 }

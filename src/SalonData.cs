@@ -17,8 +17,8 @@ public class SalonData {
         // A past start value makes all three hearts count as ready on a fresh save.
         Starttime = new DateTime(2000, 1, 1);
 
-        NextTime = new DateTime[3];
-        for(int i = 0; i < 3; i++) {
+        NextTime = new DateTime[SaveDataConstNumber.ConstList.MAX_HEART_NUM];
+        for(int i = 0; i < SaveDataConstNumber.ConstList.MAX_HEART_NUM; i++) {
             NextTime[i] = new DateTime(2000, 1, 1);
         }
 
@@ -39,16 +39,16 @@ public class SalonData {
         // e.g. with 2 ready slots 1 and 2 become now+60 and now+120 minutes.
         int addNum = getNum;
         int setNum = 0;
-        for (; addNum < 3; addNum++) {
+        for (; addNum < SaveDataConstNumber.ConstList.MAX_HEART_NUM; addNum++) {
             NextTime[setNum] = NextTime[addNum];
             setNum++;
         }
 
         //時間計算
-        int a = 3 - getNum;
+        int a = SaveDataConstNumber.ConstList.MAX_HEART_NUM - getNum;
         int b = 0;
-        for (; a < 3; a++) {
-            NextTime[a] = Starttime.AddMinutes(60 * (b + 1));
+        for (; a < SaveDataConstNumber.ConstList.MAX_HEART_NUM; a++) {
+            NextTime[a] = Starttime.AddMinutes(SaveDataConstNumber.ConstList.HEAR_GET_TIME * (b + 1));
             b++;
         }
 
@@ -64,7 +64,7 @@ public class SalonData {
         DateTime present = System.DateTime.Now;
 
         int heartNum = 0;
-        for (int checkTime = 0; checkTime < 3; checkTime++) {
+        for (int checkTime = 0; checkTime < SaveDataConstNumber.ConstList.MAX_HEART_NUM; checkTime++) {
             if (present > NextTime[checkTime]) {
                 heartNum++;
             }
@@ -79,7 +79,7 @@ public class SalonData {
     public int GetNextHearTime() {
         DateTime present = System.DateTime.Now;
 
-        for (int checkTime = 0; checkTime < 3; checkTime++) {
+        for (int checkTime = 0; checkTime < SaveDataConstNumber.ConstList.MAX_HEART_NUM; checkTime++) {
             if (present < NextTime[checkTime])
             {
                 TimeSpan diff = NextTime[checkTime] - present;

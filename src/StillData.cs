@@ -15,8 +15,8 @@ public class StillData {
 
     public StillData() {
         //配列の初期化
-        characterstill = new Still[5];
-        for(int i = 0; i < 5; i++) {
+        characterstill = new Still[SaveDataConstNumber.ConstList.MAX_CHARACTER];
+        for(int i = 0; i < SaveDataConstNumber.ConstList.MAX_CHARACTER; i++) {
             characterstill[i].still = 0;
         }
 

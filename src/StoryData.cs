@@ -27,10 +27,10 @@ public class StoryData
         for (int i = 0; i < 3; i++)
         {
             story_flag[i].chapter_zero   = 0;
-            story_flag[i].setuna         = new   uint[32];
-            story_flag[i].karuma         = new   uint[32];
-            story_flag[i].tayuta         = new   uint[32];
-            story_flag[i].sub_character = new   uint[2];
+            story_flag[i].setuna         = new   uint[SaveDataConstNumber.ConstList.CHAPTER_NUM];
+            story_flag[i].karuma         = new   uint[SaveDataConstNumber.ConstList.CHAPTER_NUM];
+            story_flag[i].tayuta         = new   uint[SaveDataConstNumber.ConstList.CHAPTER_NUM];
+            story_flag[i].sub_character = new   uint[SaveDataConstNumber.ConstList.SUB_CHARACTER];
         }
 
 
@@ -56,7 +56,7 @@ public class StoryData
         // A chapter of 32 gets past this check, but chapter - 1 = 31 is still a valid index into
         // the 32-element arrays. The story number is not checked, and a shift count of 32 or more
         // wraps modulo 32 in C#.
-        if (chapter > 32 || chapter < 0)
+        if (chapter > SaveDataConstNumber.ConstList.CHAPTER_NUM || chapter < 0)
         {
             throw new System.Exception("OnStoryBitFlagの引数の内容が間違っています");
         }
@@ -73,7 +73,7 @@ public class StoryData
             {
                 throw new System.Exception("OnStoryBitFlagの引数の内容が間違っています");
             }
-            story_flag[(int)flag_name].chapter_zero = (uint)(story_flag[(int)flag_name].chapter_zero | (uint)0x01 << story);
+            story_flag[(int)flag_name].chapter_zero = story_flag[(int)flag_name].chapter_zero | (uint)0x01 << story;
            
         }
 
@@ -82,22 +82,22 @@ public class StoryData
         chapter -= 1;   //１から開始なので調整
 
         //キャラクター分ける
-        switch ((int)character)
+        switch (character)
         {
-            case (int)SaveDataConstNumber.CharacterName.Setsuna:
-                story_flag[(int)flag_name].setuna[chapter] = (uint)(story_flag[(int)flag_name].setuna[chapter] | (uint)0x01 << story);
+            case SaveDataConstNumber.CharacterName.Setsuna:
+                story_flag[(int)flag_name].setuna[chapter] = story_flag[(int)flag_name].setuna[chapter] | (uint)0x01 << story;
                 break;
-            case (int)SaveDataConstNumber.CharacterName.Karuma:
-                story_flag[(int)flag_name].karuma[chapter] = (uint)(story_flag[(int)flag_name].karuma[chapter] | (uint)0x01 << story);
+            case SaveDataConstNumber.CharacterName.Karuma:
+                story_flag[(int)flag_name].karuma[chapter] = story_flag[(int)flag_name].karuma[chapter] | (uint)0x01 << story;
                 break;
-            case (int)SaveDataConstNumber.CharacterName.Tayuta:
-               story_flag[(int)flag_name].tayuta[chapter] = (uint)(story_flag[(int)flag_name].tayuta[chapter] | (uint)0x01 << story);
+            case SaveDataConstNumber.CharacterName.Tayuta:
+               story_flag[(int)flag_name].tayuta[chapter] = story_flag[(int)flag_name].tayuta[chapter] | (uint)0x01 << story;
                 break;
-            case (int)SaveDataConstNumber.CharacterName.Touya:
-            case (int)SaveDataConstNumber.CharacterName.Kisaragi:
-                 // Touya and Kisaragi map onto sub_character[0] and [1] by subtracting 3 from
-                 // their enum value. This relies on those two values being 3 and 4.
-                 story_flag[(int)flag_name].sub_character[(int)character - 3] = (uint)(story_flag[(int)flag_name].sub_character[(int)character - 3] | (uint)0x01 << story);
+            case SaveDataConstNumber.CharacterName.Touya:
+            case SaveDataConstNumber.CharacterName.Kisaragi:
+                 // Touya and Kisaragi map onto sub_character[0] and [1] by subtracting the number
+                 // of main characters from their enum value, as they follow those in the enum.
+                 story_flag[(int)flag_name].sub_character[(int)character - SaveDataConstNumber.ConstList.MAIN_CHARACTER] = story_flag[(int)flag_name].sub_character[(int)character - SaveDataConstNumber.ConstList.MAIN_CHARACTER] | (uint)0x01 << story;
                 break;
             default:
                 break;
@@ -115,7 +115,7 @@ public class StoryData
     /// <param name="chapter">章</param>
     public void ChapterClear(SaveDataConstNumber.FlagName flag_name, SaveDataConstNumber.CharacterName character, int chapter )
     {
-        if (chapter > 32 || chapter < 0)
+        if (chapter > SaveDataConstNumber.ConstList.CHAPTER_NUM || chapter < 0)
         {
             throw new System.Exception("ChapterClearの引数の内容が間違っています");
         }
@@ -127,30 +127,30 @@ public class StoryData
             {
                 throw new System.Exception("ChapterClearの引数の内容が間違っています");
             }
-            // Clearing a chapter sets all 32 bits, and ClearChapterCount treats 0xffffffff as the
+            // Clearing a chapter sets all 32 bits, and ClearChapterCount treats MAX_UINT as the
             // mark of a finished chapter.
-            story_flag[(int)flag_name].chapter_zero = 0xffffffff;
+            story_flag[(int)flag_name].chapter_zero = SaveDataConstNumber.ConstList.MAX_UINT;
         }
 
         chapter -= 1;   //1から開始なので調整
 
         //キャラクター分ける
-        switch ((int)character)
+        switch (character)
         {
-            case (int)SaveDataConstNumber.CharacterName.Setsuna:
-                story_flag[(int)flag_name].setuna[chapter] = 0xffffffff;
+            case SaveDataConstNumber.CharacterName.Setsuna:
+                story_flag[(int)flag_name].setuna[chapter] = SaveDataConstNumber.ConstList.MAX_UINT;
                 break;
-            case (int)SaveDataConstNumber.CharacterName.Karuma:
-                story_flag[(int)flag_name].karuma[chapter] = 0xffffffff;
+            case SaveDataConstNumber.CharacterName.Karuma:
+                story_flag[(int)flag_name].karuma[chapter] = SaveDataConstNumber.ConstList.MAX_UINT;
                 break;
-            case (int)SaveDataConstNumber.CharacterName.Tayuta:
-               story_flag[(int)flag_name].tayuta[chapter] = 0xffffffff;
+            case SaveDataConstNumber.CharacterName.Tayuta:
+               story_flag[(int)flag_name].tayuta[chapter] = SaveDataConstNumber.ConstList.MAX_UINT;
                 break;
-            case (int)SaveDataConstNumber.CharacterName.Touya:
-            case (int)SaveDataConstNumber.CharacterName.Kisaragi:
+            case SaveDataConstNumber.CharacterName.Touya:
+            case SaveDataConstNumber.CharacterName.Kisaragi:
                // Sub characters have only a single story, so chapter is not used here. The whole
                // word for that character is filled.
-               story_flag[(int)flag_name].sub_character[(int)character - 3] = 0xffffffff;
+               story_flag[(int)flag_name].sub_character[(int)character - SaveDataConstNumber.ConstList.MAIN_CHARACTER] = SaveDataConstNumber.ConstList.MAX_UINT;
                 break;
             default:
                 break;
@@ -168,7 +168,7 @@ public class StoryData
     /// <param name="chapter">章</param>
     public void ChapterReset(SaveDataConstNumber.FlagName flag_name, SaveDataConstNumber.CharacterName character, int chapter)
     {
-        if (chapter > 32 || chapter < 0)
+        if (chapter > SaveDataConstNumber.ConstList.CHAPTER_NUM || chapter < 0)
         {
             throw new System.Exception("AllOffChaperBitFlagの引数の内容が間違っています");
         }
@@ -181,7 +181,7 @@ public class StoryData
                 throw new System.Exception("AllOffChaperBitFlagの引数の内容が間違っています");
             }
             // Resetting the prologue only zeroes chapter_zero. The None branch below does nothing.
-            story_flag[(int)flag_name].chapter_zero = 0x00000000;
+            story_flag[(int)flag_name].chapter_zero = SaveDataConstNumber.ConstList.ZERO;
         }
 
         chapter -= 1;   //1から開始なので調整
@@ -190,17 +190,17 @@ public class StoryData
         switch (character)
         {
             case SaveDataConstNumber.CharacterName.Setsuna:
-                story_flag[(int)flag_name].setuna[chapter] = 0x00000000;
+                story_flag[(int)flag_name].setuna[chapter] = SaveDataConstNumber.ConstList.ZERO;
                 break;
             case SaveDataConstNumber.CharacterName.Karuma:
-                story_flag[(int)flag_name].karuma[chapter] = 0x00000000;
+                story_flag[(int)flag_name].karuma[chapter] = SaveDataConstNumber.ConstList.ZERO;
                 break;
             case SaveDataConstNumber.CharacterName.Tayuta:
-                story_flag[(int)flag_name].tayuta[chapter] = 0x00000000;
+                story_flag[(int)flag_name].tayuta[chapter] = SaveDataConstNumber.ConstList.ZERO;
                 break;
             case SaveDataConstNumber.CharacterName.Touya:
             case SaveDataConstNumber.CharacterName.Kisaragi:
-                story_flag[(int)flag_name].sub_character[(int)character - 3] = 0x00000000;
+                story_flag[(int)flag_name].sub_character[(int)character - SaveDataConstNumber.ConstList.MAIN_CHARACTER] = SaveDataConstNumber.ConstList.ZERO;
                 break;
             default:
                 break;
@@ -391,7 +391,7 @@ public class StoryData
         int chapter = 0;
 
         //ビットを調べています
-        for (; chapter_list[chapter] == 0xffffffff && chapter != 31; chapter++)
+        for (; chapter_list[chapter] == SaveDataConstNumber.ConstList.MAX_UINT && chapter != 31; chapter++)
             ;
         return chapter;
     }
@@ -464,22 +464,22 @@ public class StoryData
 
         chapter -= 1;       //１から開始は、扱いにくいので
 
-        switch ((int)character_name)
+        switch (character_name)
         {
-            case (int)SaveDataConstNumber.CharacterName.Setsuna:
+            case SaveDataConstNumber.CharacterName.Setsuna:
                 story_flag = this.story_flag[(int)flag_name].setuna[chapter];
                 break;
-            case (int)SaveDataConstNumber.CharacterName.Karuma:
+            case SaveDataConstNumber.CharacterName.Karuma:
                 story_flag = this.story_flag[(int)flag_name].karuma[chapter];
                 break;
-            case (int)SaveDataConstNumber.CharacterName.Tayuta:
+            case SaveDataConstNumber.CharacterName.Tayuta:
                 story_flag = this.story_flag[(int)flag_name].tayuta[chapter];
                 break;
-            case (int)SaveDataConstNumber.CharacterName.Touya:
-                story_flag = this.story_flag[(int)flag_name].sub_character[(int)character_name - 3];
+            case SaveDataConstNumber.CharacterName.Touya:
+                story_flag = this.story_flag[(int)flag_name].sub_character[(int)character_name - SaveDataConstNumber.ConstList.MAIN_CHARACTER];
                 break;
-            case (int)SaveDataConstNumber.CharacterName.Kisaragi:
-                story_flag = this.story_flag[(int)flag_name].sub_character[(int)character_name - 3];
+            case SaveDataConstNumber.CharacterName.Kisaragi:
+                story_flag = this.story_flag[(int)flag_name].sub_character[(int)character_name - SaveDataConstNumber.ConstList.MAIN_CHARACTER];
                 break;
             default:
                 break;

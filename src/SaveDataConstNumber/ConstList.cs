@@ -3,8 +3,7 @@ using UnityEngine;
 
 public static partial class SaveDataConstNumber{
     /// <summary>
-    /// Shared limits and defaults; several of the save classes use their own literals instead, so a
-    /// change here may need to be matched there.
+    /// Shared limits and defaults of the save classes.
     /// </summary>
     public class ConstList {
         //メインキャラクターの人数
