@@ -304,10 +304,10 @@ public class StoryData
     {
         int[] chapter_story = new int[2];
 
-        // Any character without a case here, such as None, gets {0, 0} back.
+        // A value outside the enum gets {0, 0} back.
         switch (character_name)
         {
-            case SaveDataConstNumber.CharacterName.Player:
+            case SaveDataConstNumber.CharacterName.None:
                 chapter_story = GetChapterZeroCurrent(character_name);
                 break;
             case SaveDataConstNumber.CharacterName.Setsuna:

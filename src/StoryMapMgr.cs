@@ -197,17 +197,17 @@ public class StoryMapMgr : MonoBehaviour {
                 }
                 else if (Conditions.END_1 <= story.conditions && story.conditions <= Conditions.END_5) {
                     story.heart = end_heart_num[story.conditions - Conditions.END_1];
-                    if (SaveDataConstNumber.CharacterName.TOUYA <= story.character) {
+                    if (SaveDataConstNumber.CharacterName.Touya <= story.character) {
                         // For side characters the end conditions are shifted down by two, after
                         // the heart cost has already been read from the unshifted value.
                         story.conditions -= 2;
                     }
                 }
-                else if (story.character <= SaveDataConstNumber.CharacterName.TAYUTA) {
+                else if (story.character <= SaveDataConstNumber.CharacterName.Tayuta) {
                     story.heart = 1;
                 }
                 else {
-                    story.heart = subchara_heart_num[story.character - SaveDataConstNumber.CharacterName.TOUYA];
+                    story.heart = subchara_heart_num[story.character - SaveDataConstNumber.CharacterName.Touya];
                 }
             }
             else {
@@ -221,7 +221,7 @@ public class StoryMapMgr : MonoBehaviour {
 
         foreach (StoryInfo story in info) {
             Vector2 position = new Vector2();
-            if (story.character <= SaveDataConstNumber.CharacterName.TAYUTA) {
+            if (story.character <= SaveDataConstNumber.CharacterName.Tayuta) {
                 position = resource.pos[now_chapter - 1, story.story];
             }
             else {
@@ -250,7 +250,7 @@ public class StoryMapMgr : MonoBehaviour {
         int now_story = story_data.GetCurrentStory(now_character)[1];
         float pos = max;
         if (now_story < resource.pos.GetLength(1)) {
-            if (now_character <= SaveDataConstNumber.CharacterName.TAYUTA) {
+            if (now_character <= SaveDataConstNumber.CharacterName.Tayuta) {
                 pos = resource.pos[now_chapter - 1, now_story].x;
             }
             else {

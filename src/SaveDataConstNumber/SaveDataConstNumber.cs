@@ -5,7 +5,7 @@ public static partial class SaveDataConstNumber {
     //キャラクター（最初の六つが本来の名前。ToString はファイルパスに使われる）
     public enum CharacterName {
         Setsuna = 0, Karuma = 1, Tayuta = 2, Touya = 3, Kisaragi = 4, None = 5,
-        Ichika = Setsuna, Rin = Kisaragi, Hayate = Touya, TAYUTA = Tayuta, TOUYA = Touya, Player = None
+        Ichika = Setsuna, Rin = Kisaragi, Hayate = Touya
     }
 
     //StoryData の三つのビット列
