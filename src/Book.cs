@@ -73,9 +73,9 @@ public class Book : MonoBehaviour {
     end = is_end;
     if(end)
     {
-      // Ending books turn the story number into a condition value: story 1 becomes 3, story 2
-      // becomes 4, and so on.
-      info.conditions = (StoryMapMgr.Conditions)(3 + (story_num - 1));
+      // Ending books turn the story number into a condition value: story 1 becomes END_1, story 2
+      // becomes END_2, and so on.
+      info.conditions = StoryMapMgr.Conditions.END_1 + (story_num - 1);
     }
 
     // A new label is made on every SetPos call. It is turned -90 degrees and placed offset_y from

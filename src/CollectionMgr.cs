@@ -46,7 +46,7 @@ public class CollectionMgr : MonoBehaviour {
         SaveDataConstNumber.CharacterName character = (SaveDataConstNumber.CharacterName)k;
         int index = j;
         
-        if((int)character > 2)
+        if(character > SaveDataConstNumber.CharacterName.Tayuta)
         {
           if(index < 3)
           {
@@ -76,7 +76,7 @@ public class CollectionMgr : MonoBehaviour {
         SaveDataConstNumber.CharacterName character = (SaveDataConstNumber.CharacterName)k;
         int index = j;
         
-        if((int)character > 2)
+        if(character > SaveDataConstNumber.CharacterName.Tayuta)
         {
           if(index < 3)
           {

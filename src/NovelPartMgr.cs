@@ -246,14 +246,14 @@ public static void LoadResource(){
 		//==========================================================
 		string chapter = string.Empty;
 		string story = string.Empty;
-		// Conditions 3 to 7 are endings: they read from the End folder with story number
-		// conditions - 2, so 3 gives End_001 and 7 gives End_005.
-		if ((int)story_info.conditions < 3 || 7 < (int)story_info.conditions) {
+		// Conditions END_1 to END_5 are endings: they read from the End folder, END_1 giving
+		// End_001 and END_5 giving End_005.
+		if (story_info.conditions < StoryMapMgr.Conditions.END_1 || StoryMapMgr.Conditions.END_5 < story_info.conditions) {
 			chapter = (story_info.chapter).ToString ();
 			story = (story_info.story).ToString ();
 		} else {
 			chapter = "End";
-			story = ((int)story_info.conditions - 3 + 1).ToString();
+			story = (story_info.conditions - StoryMapMgr.Conditions.END_1 + 1).ToString();
 		}
 		if (story_info.character != SaveDataConstNumber.CharacterName.None) {
 			file_path = "Scenario/" + story_info.character + "/" + chapter + "/";
@@ -379,16 +379,16 @@ public static void LoadResource(){
 						plus_gauge = 0;
 
 						//セーブデータを書き換える(終わった日記)
-						if (3 <= (int)story_info.conditions && (int)story_info.conditions <= 7) {
+						if (StoryMapMgr.Conditions.END_1 <= story_info.conditions && story_info.conditions <= StoryMapMgr.Conditions.END_5) {
 							//クリアした物語を保存する
 							EndData end_data = DataManager.EndingData;
 							end_data.SaveClearEnding(story_info.character, story_info.conditions);
 
 							int chapter_num = 1;		
 
-							// Characters numbered up to 2 have five chapters and END_5 as the
-							// final ending; the rest have one chapter and END_3.
-							if ((int)story_info.character <= 2) {
+							// Characters up to Tayuta have five chapters and END_5 as the final
+							// ending; the rest have one chapter and END_3.
+							if (story_info.character <= SaveDataConstNumber.CharacterName.Tayuta) {
 								chapter_num = 5;
 								if (story_info.conditions != StoryMapMgr.Conditions.END_5){
 									scene = "PlayAgain";

@@ -129,9 +129,9 @@ public class StoryMapMgr : MonoBehaviour {
         GetComponent<Image>().sprite = resource.background[(int)now_character];
 
         string file = string.Empty;
-        // Character indices 0-2 use their own chapter's line and positions; the others share the
-        // last set.
-        if ((int)now_character <= 2) {
+        // Characters up to Tayuta use their own chapter's line and positions; the others share
+        // the last set.
+        if (now_character <= SaveDataConstNumber.CharacterName.Tayuta) {
             //キャラクター編
             file = "StoryMap_" + now_chapter;
             // now_chapter is 1-based, so it must be between 1 and 5 here.

@@ -38,7 +38,7 @@ public class Thumbnail : MonoBehaviour {
 
     bool state = false;
     // わざと
-    if((int)still_character >= 3 && number + 1 > 3)
+    if(still_character >= SaveDataConstNumber.CharacterName.Touya && number + 1 > 3)
     {
       state = ThumbnailMgr.still_data.GetStillBit(SaveDataConstNumber.CharacterName.Kisaragi, (number - 3) + 1);
     }
