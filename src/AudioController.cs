@@ -226,8 +226,7 @@ public class AudioController : MonoBehaviour {
 	}
 
 	public void UpdateVolume() {
-		ConfigData conf_data = new ConfigData();
-		conf_data = DataManager.ConfigData;
+		ConfigData conf_data = DataManager.ConfigData;
 
 		audio_sourse[BGM].volume = conf_data.GetBgmVolume() / 100.0f;
 		audio_sourse[SE].volume = conf_data.GetSeVolume() / 100.0f;

@@ -147,8 +147,7 @@ public class BookMgr : MonoBehaviour {
 
           for(int k = 0;k < end_pos_main.Length;++k)
           {
-            GameObject book_obj_end = null;
-            book_obj_end = Instantiate(book_origin, new Vector2(), Quaternion.identity);
+            GameObject book_obj_end = Instantiate(book_origin, new Vector2(), Quaternion.identity);
             book_obj_end.transform.SetParent(this.gameObject.transform);
             Book book_script_end = book_obj_end.GetComponent<Book>();
             // end_pos_main holds 1-based (column, row), and the row is also the chapter. For

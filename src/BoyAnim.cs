@@ -42,8 +42,7 @@ public class BoyAnim : MonoBehaviour
             // Frames are named like initial + "_get001"; a texture that fails to load becomes an
             // empty sprite so the array stays full.
             string path = texture_path + SalonMgr.boy_initial[(int)character] + "_get" + (i + 1).ToString().PadLeft(3, '0');
-            Texture2D temp = null;
-            temp = Resources.Load(path) as Texture2D;
+            Texture2D temp = Resources.Load(path) as Texture2D;
 
             if (temp != null)
             {

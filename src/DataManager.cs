@@ -15,65 +15,49 @@ public static class DataManager
 		// to it are not saved without Save.
 		get {
 			string still_data_str = PlayerPrefs.GetString("still_data");
-			var still_data = JsonMapper.ToObject<StillData>(still_data_str);
-
-			return still_data;
+			return JsonMapper.ToObject<StillData>(still_data_str);
 		}
 	}
 	public static LoadFileData LoadFileData {
 		get {
 			string load_file_data_str = PlayerPrefs.GetString("load_file_data");
-			var load_file_data = JsonMapper.ToObject<LoadFileData>(load_file_data_str);
-
-			return load_file_data;
+			return JsonMapper.ToObject<LoadFileData>(load_file_data_str);
 		}
 	}
 	public static ItemData ItemData {
 		get {
 			string item_data_str = PlayerPrefs.GetString("item_data");
-			var item_data = JsonMapper.ToObject<ItemData>(item_data_str);
-
-			return item_data;
+			return JsonMapper.ToObject<ItemData>(item_data_str);
 		}
 	}
 	public static ConfigData ConfigData {
 		get {
 			string config_data_str = PlayerPrefs.GetString("config_data");
-			var config_data = JsonMapper.ToObject<ConfigData>(config_data_str);
-
-			return config_data;
+			return JsonMapper.ToObject<ConfigData>(config_data_str);
 		}
 	}
 	public static CharacterData CharacterData {
 		get {
 			string character_data_str = PlayerPrefs.GetString("character_data");
-			var character_data = JsonMapper.ToObject<CharacterData>(character_data_str);
-
-			return character_data;
+			return JsonMapper.ToObject<CharacterData>(character_data_str);
 		}
 	}
 	public static SalonData SalonData {
 		get {
 			string salon_data_str = PlayerPrefs.GetString("salon_data");
-			var salon_data = JsonMapper.ToObject<SalonData>(salon_data_str);
-
-			return salon_data;
+			return JsonMapper.ToObject<SalonData>(salon_data_str);
 		}
 	}
 	public static EndData EndingData {
 		get {
 			string end_data_str = PlayerPrefs.GetString("end_data");
-			var end_data = JsonMapper.ToObject<EndData>(end_data_str);
-
-			return end_data;
+			return JsonMapper.ToObject<EndData>(end_data_str);
 		}
 	}
 	public static StoryData StoryData {
 		get {
 			string story_data_str = PlayerPrefs.GetString(SaveDataConstNumber.DataKeyName.story_data.ToString());
-			var story_data = JsonMapper.ToObject<StoryData>(story_data_str);
-
-			return story_data;
+			return JsonMapper.ToObject<StoryData>(story_data_str);
 		}
 	}
 	
@@ -135,9 +119,7 @@ public static class DataManager
 		// A missing key yields the empty string from PlayerPrefs, which is handed straight to the
 		// JSON parser.
 		string json = PlayerPrefs.GetString(save_data_name.ToString());
-		T save_data = JsonMapper.ToObject<T>(json);
-
-		return save_data;
+		return JsonMapper.ToObject<T>(json);
 	}
 
 	// 汎用データ保存

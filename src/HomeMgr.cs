@@ -56,8 +56,7 @@ public class HomeMgr : MonoBehaviour {
 		// Positions the body from the novel part data, shifted by offset.
 		rectra.localPosition = NovelPartMgr.parts_data [(int)(capture_character)].body [1].pos + offset;
 
-		TextAsset t = null;
-		t = Resources.Load ( "HomeBoy/" + capture_character + "_Home" ) as TextAsset;
+		TextAsset t = Resources.Load ( "HomeBoy/" + capture_character + "_Home" ) as TextAsset;
 		if (t != null) {
 			StringReader tr = new StringReader ( t.text );
 			// Each chapter takes boy_pattern lines; with chapter 2 and 3 patterns, lines 0 to 2

@@ -62,8 +62,7 @@ public class Load : MonoBehaviour {
 
     IEnumerator LoadScene(string scene)
     {
-		bool play_audio = false;
-		play_audio = audio_ctrl.IsPlayingSE();
+		bool play_audio = audio_ctrl.IsPlayingSE();
 		// Waits for the current sound effect to finish so it is not cut off by the scene change.
 		while (play_audio)
 		{

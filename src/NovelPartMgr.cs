@@ -21,8 +21,7 @@ public class PartsData{
 	/// throws on the fourth read, so size needs both or neither.
 	/// </summary>
 	public void Set(string str){
-		string[] line = new string[4];
-		line = str.Split (',');
+		string[] line = str.Split (',');
 		int num = line.Length;
 		int i = 0;
 
@@ -176,8 +175,7 @@ public static void LoadResource(){
 		//何かしらあるなら
 		if (sr.Peek () > -1) {
 			string line = sr.ReadLine ();
-			string[] val = new string[BOY_SCALE];
-			val = line.Split (',');//カンマ区切りで配列に分けて代入
+			string[] val = line.Split (',');//カンマ区切りで配列に分けて代入
 			int cnt_val = 0;	//他に例外もないので無駄なイニシャライズはしない
 
 			float f;
@@ -570,8 +568,7 @@ public static void LoadResource(){
 					back.color = new Color (0, 0, 0, 1);
 					read_next = true;
 				} else {
-					Texture2D img = null;
-					img = Resources.Load (change_image.file_path + val [SaveDataConstNumber.INDEX_2]) as Texture2D;
+					Texture2D img = Resources.Load (change_image.file_path + val [SaveDataConstNumber.INDEX_2]) as Texture2D;
 					if (img != null) {
 						//ImageのSpriteに変更する
 						Vector2 pivot = new Vector2 (0.5f, 0.5f);
@@ -870,8 +867,7 @@ public static void LoadResource(){
 	}
 
 	void MoveFile(string file){
-		TextAsset file_data = null;
-		file_data = Resources.Load (file_path + file) as TextAsset;
+		TextAsset file_data = Resources.Load (file_path + file) as TextAsset;
 		if (file_data != null) {
 			sr = new StringReader (file_data.text);
 		} else {

@@ -54,8 +54,7 @@ public class SalonMgr : MonoBehaviour
                 // Path example: Texture/Salon/S_SD_A/S_SD_A_00001.
                 string path = file_path + boy_initial[i] + "_SD_A/" + boy_initial[i]
                     + "_SD_A_" + (j + 1).ToString().PadLeft(5, '0');
-                Texture2D temp = null;
-                temp = Resources.Load(path) as Texture2D;
+                Texture2D temp = Resources.Load(path) as Texture2D;
 
 
                 if (temp != null)
@@ -75,8 +74,7 @@ public class SalonMgr : MonoBehaviour
             {
                 string path = file_path + boy_initial[i] + "_SD_B/" + boy_initial[i]
                     + "_SD_B_" + (j + 1).ToString().PadLeft(5, '0');
-                Texture2D temp = null;
-                temp = Resources.Load(path) as Texture2D;
+                Texture2D temp = Resources.Load(path) as Texture2D;
 
                 if (temp != null)
                 {
@@ -95,8 +93,7 @@ public class SalonMgr : MonoBehaviour
             {
                 string path = file_path + boy_initial[i] + "_SD_C/" + boy_initial[i]
                     + "_SD_C_" + (j + 1).ToString().PadLeft(5, '0');
-                Texture2D temp = null;
-                temp = Resources.Load(path) as Texture2D;
+                Texture2D temp = Resources.Load(path) as Texture2D;
 
                 if (temp != null)
                 {

@@ -20,8 +20,7 @@ public class ShareController : MonoBehaviour {
 		SaveDataConstNumber.CharacterName capture_chara = char_data.GetCaptureCharacter();
 		// Names the image by character number, e.g. character 2 gives share_2.jpg.
 		file_name += ((int)capture_chara).ToString() + ".jpg";
-		Texture2D tex = null;
-		tex = Resources.Load("Texture/Home/" + SalonMgr.boy_initial[(int)capture_chara] + "_share") as Texture2D;
+		Texture2D tex = Resources.Load("Texture/Home/" + SalonMgr.boy_initial[(int)capture_chara] + "_share") as Texture2D;
 		Sprite[] sprite = new Sprite[1];
 		if (tex != null) {
 			sprite[0] = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));

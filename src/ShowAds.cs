@@ -47,8 +47,7 @@ public class ShowAds : MonoBehaviour
         // Characters without a set initial use the "N_CM" image.
         if (character != SaveDataConstNumber.CharacterName.None) path = texture_path + SalonMgr.boy_initial[(int)character] + "_CM";
         else path = texture_path + "N_CM";
-        Texture2D temp = null;
-        temp = Resources.Load(path) as Texture2D;
+        Texture2D temp = Resources.Load(path) as Texture2D;
 
         if (temp != null)
         {

@@ -289,8 +289,7 @@ public class StoryMapMgr : MonoBehaviour {
                 if (story_button.IsTapped()) {
                     now_story = story_button;
                     story_menu.SetInfo(now_story.GetInfo());
-                    StoryInfo story = new StoryInfo();
-                    story = story_button.GetInfo();
+                    StoryInfo story = story_button.GetInfo();
 
                     //初めて選んだのかどうか
                     if (!story_data.IsStoryOnBit(story.chapter, story.story, now_character, SaveDataConstNumber.FlagName.release_story_map)) {

@@ -260,9 +260,7 @@ public class TextScroll : MonoBehaviour
             'ㇰ', 'ㇱ', 'ㇲ', 'ㇳ', 'ㇴ', 'ㇵ', 'ㇶ', 'ㇷ', 'ㇸ', 'ㇹ', 'ㇺ', 'ㇻ', 'ㇼ', 'ㇽ', 'ㇾ', 'ㇿ',
             '・', ':', ';', '/', '。', '.'
         };
-        bool result = taboo.Any(c => c == letter);
-
-        return result;
+        return taboo.Any(c => c == letter);
     }
     /// <summary>
     /// Opening brackets, which must not end a line.
@@ -273,9 +271,7 @@ public class TextScroll : MonoBehaviour
         {
             '(', '[', '〈', '《', '「', '『', '【', '〖', '‘', '“', '｟', '«', '（'
         };
-        bool result = taboo.Any(c => c == letter);
-
-        return result;
+        return taboo.Any(c => c == letter);
     }
     public void Clear()
     {

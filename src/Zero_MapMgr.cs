@@ -126,8 +126,7 @@ public class Zero_MapMgr : MonoBehaviour
                     story_menu.SetInfo(now_story.GetInfo());
 
                     //ストーリーの情報を取得
-                    StoryInfo info = new StoryInfo();   
-                    info = story.GetInfo();
+                    StoryInfo info = story.GetInfo();
 
                     //ストーリーが解放済みか
 					if (!story_data.IsStoryOnBit(info.chapter, info.story, now_character, SaveDataConstNumber.FlagName.release_story_map))
